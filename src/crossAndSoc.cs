@@ -416,7 +416,7 @@ public class crossAndSoc : MonoBehaviour {
 	/// <summary>
 	/// add NetFailed
 	/// </summary>
-	public void netFailed(WWWForm _fprn,string _url_serb, bool resp, delegate_netFailed f){
+	public void netFailed(WWWForm _fprn,string _url_serb, bool resp, delegate_netFailed f = null){
 		// If a mini window is already open, nothing is shown and the form, URL and callback are
 		// not passed on.
 		if(miniWindBay == null)

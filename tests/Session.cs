@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One start of the game through the player's own command interpreter, with the server stand-in
+/// started in-process on a free loopback port.
+/// </summary>
+public class Session : IDisposable {
+	public GameServer server;
+	public readonly Player player;
+	readonly StringWriter output = new StringWriter();
+	public readonly int port;
+
+	public Session(string devise = "ANDROID", string soc = "FB", bool withServer = true, Action<JsonObject> profile = null) {
+		port = FreePort();
+		Environment.SetEnvironmentVariable("GAME_HOST", "http://127.0.0.1:" + port);
+		if (withServer) StartServer(profile);
+		player = new Player(output);
+		player.Start(devise, soc);
+	}
+
+	/// Starts the server stand-in; profile sets up this device's player before the game asks.
+	public void StartServer(Action<JsonObject> profile = null) {
+		server = GameServer.Start(port);
+		server.log = TextWriter.Null;
+		if (profile != null) profile(server.Profile(SystemInfo.deviceUniqueIdentifier));
+	}
+
+	static int FreePort() {
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int p = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return p;
+	}
+
+	/// Runs the commands and gives what they printed.
+	public string Run(params string[] lines) {
+		int at = output.GetStringBuilder().Length;
+		foreach (string line in lines) player.Run(line);
+		return output.GetStringBuilder().ToString().Substring(at);
+	}
+
+	public string Log { get { return output.ToString(); } }
+
+	/// The text mesh's text of the object at that path.
+	public string Text(string path) {
+		GameObject g = GameObject.Find(path);
+		Assert.True(g != null, "no object " + path);
+		return g.GetComponent<tk2dTextMesh>().text;
+	}
+
+	public bool Active(string path) {
+		GameObject g = GameObject.Find(path);
+		return g != null;
+	}
+
+	public void Dispose() {
+		player.Quit();
+		Assert.Equal(0, Engine.exceptions);
+		if (server != null) server.Stop();
+	}
+}
