@@ -14,7 +14,7 @@ using Xunit;
 /// </summary>
 public class Session : IDisposable {
 	public GameServer server;
-	public readonly Player player;
+	public Player player;
 	readonly StringWriter output = new StringWriter();
 	public readonly int port;
 
@@ -41,6 +41,25 @@ public class Session : IDisposable {
 		return p;
 	}
 
+	/// Quits and starts the game again against the same server.
+	public void Restart(string devise = "ANDROID", string soc = "FB") {
+		player.Quit();
+		player = new Player(output);
+		player.Start(devise, soc);
+	}
+
+	/// From the map to the level screen, past the day's bonus and the first help page.
+	public void Level() {
+		Run("wait 2", "send DayBonus okBT", "send StartLocation newGame", "wait 2");
+		if (Active("helpWind")) Run("send helpWind button");
+	}
+
+	/// Aims at a point of the picture (in its pixels) and plants a flag there.
+	public string Plant(float px, float py) {
+		float x = -233.9436f - 712.4f + px * 1.02811f * 2.78125f, y = -55.83917f + 472f - py * 2.860606f;
+		return Run(FormattableString.Invariant($"mouse {x} {y}"), "send gameMC/holst_collaider OnMouseUp", "send gameMC/coreGame popal_mobile", "wait 1.5");
+	}
+
 	/// Runs the commands and gives what they printed.
 	public string Run(params string[] lines) {
 		int at = output.GetStringBuilder().Length;
@@ -64,7 +83,7 @@ public class Session : IDisposable {
 
 	public void Dispose() {
 		player.Quit();
-		Assert.Equal(0, Engine.exceptions);
+		Assert.True(Engine.exceptions == 0, Log);
 		if (server != null) server.Stop();
 	}
 }
