@@ -69,14 +69,14 @@ namespace I2.Loc {
 	}
 
 	/// Shows a term on its object: puts the text in MainTranslation, sends the callback method to
-	/// its object, then shows MainTranslation in the object's text mesh; on start and on each
-	/// language change.
+	/// its object, then shows MainTranslation in the object's text mesh; when it comes alive and on
+	/// each language change.
 	public class Localize : MonoBehaviour {
 		public static string MainTranslation;
 		public string Term;
 		public string Callback;
 
-		void Start() { OnLocalize(); }
+		void OnEnable() { OnLocalize(); }
 
 		public void OnLocalize() {
 			MainTranslation = LocalizationManager.GetTermTranslation(Term);
