@@ -122,8 +122,8 @@ public class GameServer {
 			case "localization": p["systemLanguage"] = Get(form, "localeACTIV"); break;
 			case "top": return Response(new JsonObject { ["topAll"] = Top(uid, null) });
 			case "topFR": return Response(new JsonObject { ["topAll"] = Top(uid, Get(form, "uidFR").Split(',')) });
-			case "mail_send": Send(form, "send"); break;
-			case "mail_ask":
+			case "mail_send":
+			case "mail_ask": Send(form, "send"); break;
 			case "ask_pins": Send(form, "ask"); break;
 			case "remove_add": p["removeADS"] = 1; break;
 			case "10_max_pins_shop": p["maxFlag"] = (int)p["maxFlag"] + 10; break;

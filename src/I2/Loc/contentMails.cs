@@ -285,7 +285,7 @@ namespace I2.Loc
         {
             if (!chekAll)
             {
-                GameObject.Find("/yourMessages/Check_all/Galka").gameObject.SetActive(true);
+                transform.parent.parent.parent.Find("Check_all/Galka").gameObject.SetActive(true);
                 chekAll = true;
                 for (int i = 0; i < all_flags.Count; i++)
                 {
@@ -297,7 +297,7 @@ namespace I2.Loc
             }
             else
             {
-                GameObject.Find("/yourMessages/Check_all/Galka").gameObject.SetActive(false);
+                transform.parent.parent.parent.Find("Check_all/Galka").gameObject.SetActive(false);
                 chekAll = false;
                 for (int i = 0; i < all_flags.Count; i++)
                 {
