@@ -395,6 +395,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 				}
 				
 				if(array_null.Count>0){
+					statics.userInfo.no_app_friends=new string[array_null.Count,3];
 					for(int n=0;n<array_null.Count;n++){
 						statics.userInfo.no_app_friends[n,0]=array_null[n].ToString();
 						statics.userInfo.no_app_friends[n,2]="null";

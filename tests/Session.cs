@@ -18,19 +18,19 @@ public class Session : IDisposable {
 	readonly StringWriter output = new StringWriter();
 	public readonly int port;
 
-	public Session(string devise = "ANDROID", string soc = "FB", bool withServer = true, Action<JsonObject> profile = null) {
+	public Session(string devise = "ANDROID", string soc = "FB", bool withServer = true, Action<JsonObject> profile = null, string uid = "device-0001") {
 		port = FreePort();
 		Environment.SetEnvironmentVariable("GAME_HOST", "http://127.0.0.1:" + port);
-		if (withServer) StartServer(profile);
+		if (withServer) StartServer(profile, uid);
 		player = new Player(output);
 		player.Start(devise, soc);
 	}
 
 	/// Starts the server stand-in; profile sets up this device's player before the game asks.
-	public void StartServer(Action<JsonObject> profile = null) {
+	public void StartServer(Action<JsonObject> profile = null, string uid = "device-0001") {
 		server = GameServer.Start(port);
 		server.log = TextWriter.Null;
-		if (profile != null) profile(server.Profile(SystemInfo.deviceUniqueIdentifier));
+		if (profile != null) profile(server.Profile(uid));
 	}
 
 	static int FreePort() {

@@ -2,7 +2,7 @@
 // Resources/<name>.json beside the program. Each key of that JSON object is a child path from the
 // prefab's root ("" is the root; in the scene file the first segment is a root object), made in
 // file order; its value lists components, by type name or as {"type": …, field: value}, and an
-// entry without "type" may hold "position" and "active".
+// entry without "type" may hold "position" and "active". A texture named in a field is a blank one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -124,6 +124,7 @@ namespace UnityEngine {
 				for (int i = 0; i < items.Length; i++) a.SetValue(Value(items[i], type.GetElementType(), paths), i);
 				return a;
 			}
+			if (v.ValueKind == JsonValueKind.String && typeof(Texture).IsAssignableFrom(type)) return new Texture2D(8, 8) { name = v.GetString() };
 			if (v.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type) && type != typeof(Object)) {
 				GameObject g = paths(v.GetString());
 				if (type == typeof(GameObject)) return g;
