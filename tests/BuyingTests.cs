@@ -32,7 +32,9 @@ public class BuyingTests {
 			s.Run("send bank selectPoints");
 			Assert.Equal("Buy flags", s.Text("bank/tittle"));
 			Assert.False(s.Active("bank/cmc1") || s.Active("bank/ButtonADS"));
-			s.Run("send bank exit");
+			s.Run("send CrossAndSoc bankWaiting", "send bank exit");
+			Assert.True(s.Active("bank"));
+			s.Run("send CrossAndSoc destroy_miniWindBay", "send bank exit");
 			Assert.False(s.Active("bank"));
 		}
 	}

@@ -140,9 +140,11 @@ public class LevelTests {
 		}
 	}
 
-	[Fact]
-	public void ChestLevelGrantsItsPrizeAndGoesOn() {
-		using (Session s = new Session(profile: p => p["level"] = 29)) {
+	[Theory]
+	[InlineData(0, 50, 0)]
+	[InlineData(1, 0, 50)]
+	public void ChestLevelGrantsItsPrizeAndGoesOn(int type, int flags, int coins) {
+		using (Session s = new Session(profile: p => { p["level"] = 29; p["sunduk"] = new System.Text.Json.Nodes.JsonObject { ["type"] = type, ["sumsunduk"] = 50 }; })) {
 			s.Level();
 			s.Plant(435, 230);
 			s.Run("wait 1", "send LevelComp nextBt", "wait 1");
@@ -152,10 +154,12 @@ public class LevelTests {
 			s.Run("wait 2");
 			Assert.True(s.Active("SundukMc/Button1"));
 
-			string flags = s.Text("gameMC/flag_mc/TextMesh");
+			int flagsBefore = statics.userInfo.flag, coinsBefore = statics.userInfo.money;
 			s.Run("send SundukMc clikc_sunduk", "wait 1");
 			Assert.Equal("50", s.Text("PrizSunduk/tx"));
-			Assert.Equal(int.Parse(flags) + 50, int.Parse(s.Text("gameMC/flag_mc/TextMesh")));
+			Assert.Equal(flagsBefore + flags, statics.userInfo.flag);
+			Assert.Equal(coinsBefore + coins, statics.userInfo.money);
+			Assert.Equal(31, (int)s.server.Profile("device-0001")["level"]);
 			s.Run("send PrizSunduk claim", "wait 1");
 			Assert.False(s.Active("SundukMc"));
 			Assert.Equal("Where does the sun rise?", s.Text("gameMC/zagadka_text"));

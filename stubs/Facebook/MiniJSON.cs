@@ -27,7 +27,5 @@ namespace Facebook.MiniJSON {
 				default: return null;
 			}
 		}
-
-		public static string Serialize(object obj) { return JsonSerializer.Serialize(obj); }
 	}
 }

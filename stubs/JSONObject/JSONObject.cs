@@ -7,14 +7,12 @@ using System.Text.Json.Nodes;
 
 public class JSONObject {
 	JsonNode node;
-	JSONObject parent;
-	string key;
 
 	public JSONObject() { node = new JsonObject(); }
 	public JSONObject(string json) { node = JsonNode.Parse(json); }
-	JSONObject(JsonNode n, JSONObject parent, string key) { node = n; this.parent = parent; this.key = key; }
+	JSONObject(JsonNode n) { node = n; }
 
-	public static JSONObject CreateStringObject(string val) { return new JSONObject(JsonValue.Create(val), null, null); }
+	public static JSONObject CreateStringObject(string val) { return new JSONObject(JsonValue.Create(val)); }
 
 	/// The text of a string value; null for any other kind.
 	public string str {
@@ -28,18 +26,16 @@ public class JSONObject {
 
 	public JSONObject this[int index] {
 		get {
-			if (node is JsonArray a) return index >= 0 && index < a.Count ? Wrap(a[index], null) : null;
-			if (node is JsonObject o) return index >= 0 && index < o.Count ? Wrap(o.ElementAt(index).Value, o.ElementAt(index).Key) : null;
+			if (node is JsonArray a) return index >= 0 && index < a.Count ? new JSONObject(a[index]) : null;
+			if (node is JsonObject o) return index >= 0 && index < o.Count ? new JSONObject(o.ElementAt(index).Value) : null;
 			return null;
 		}
 	}
 
 	public JSONObject this[string name] {
-		get { return node is JsonObject o && o.ContainsKey(name) ? Wrap(o[name], name) : null; }
+		get { return node is JsonObject o && o.ContainsKey(name) ? new JSONObject(o[name]) : null; }
 		set { if (node is JsonObject o) o[name] = value == null ? null : value.node?.DeepClone(); }
 	}
-
-	JSONObject Wrap(JsonNode n, string k) { return new JSONObject(n, this, k); }
 
 	public static implicit operator bool(JSONObject o) { return !ReferenceEquals(o, null); }
 

@@ -23,10 +23,6 @@ namespace UnityEngine {
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) {
-			return Instantiate(original, Vector3.zero, Quaternion.identity);
-		}
-
 		/// Builds a fresh copy of a prefab loaded by Resources.Load, placed at position.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject prefab = original as GameObject;
@@ -66,7 +62,6 @@ namespace UnityEngine {
 		internal bool isAsset;
 		internal string prefabName;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -109,7 +104,6 @@ namespace UnityEngine {
 			if (activeInHierarchy) Engine.Activate(this);
 			return c;
 		}
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		/// The component of that type; an object that has none gets one, as a blank placeholder.
 		public Component GetComponent(Type type) {
@@ -160,7 +154,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
@@ -212,9 +205,6 @@ namespace UnityEngine {
 				if (c.owner == this && c.routine.GetType().Name.Contains("<" + methodName + ">")) c.done = true;
 			}
 		}
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
-		}
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 		/// A repeat rate of 0 or less invokes once.
@@ -232,7 +222,6 @@ namespace UnityEngine {
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
 		public Vector3 lossyScale {
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }

@@ -24,7 +24,6 @@ namespace UnityEngine {
 			loaded[path] = g;
 			return g;
 		}
-		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 
 		public static void UnloadUnusedAssets() { }
 	}

@@ -64,7 +64,6 @@ namespace UnityEngine {
 		public const float Rad2Deg = 57.29578f;
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 
@@ -94,7 +93,6 @@ namespace UnityEngine {
 		static System.Random rng = new System.Random();
 		/// An int from min to max, max left out.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 
 	public static class Time {
@@ -102,7 +100,7 @@ namespace UnityEngine {
 		public static float time;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Backspace, Mouse0 }
+	public enum KeyCode { None, Escape }
 
 	public static class Input {
 		public static Vector3 mousePosition;
@@ -135,7 +133,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Engine.output.WriteLine(message); }
-		public static void LogError(object message) { Engine.output.WriteLine(message); }
 	}
 
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
@@ -184,7 +181,6 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public Material material = new Material();
-		public bool enabled = true;
 	}
 
 	public class Camera : Behaviour {

@@ -31,7 +31,6 @@ namespace UnityEngine {
 		public string text = "";
 		public string error = "";
 		public byte[] bytes = new byte[0];
-		public bool isDone = true;
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form) {

@@ -114,7 +114,7 @@ public class GameServer {
 				p["flagmap"] = ""; p["kubmap"] = "";
 				JsonObject info = Information(p);
 				info["game_other_device"] = false;
-				return Response(new JsonObject { ["information"] = info, ["sunduk"] = data["sunduk"].DeepClone() });
+				return Response(new JsonObject { ["information"] = info, ["sunduk"] = p["sunduk"].DeepClone() });
 			case "timer": p["timer"] = long.Parse(Get(form, "timeForUpFlag")); break;
 			case "timerUP": p["flag"] = Math.Min((int)p["flag"] + 5, (int)p["maxFlag"]); p["timer"] = Now(); break;
 			case "helpcount": p["helpCount"] = Int(form, "count"); break;
@@ -163,7 +163,7 @@ public class GameServer {
 		JsonObject r = new JsonObject {
 			["information"] = Information(p),
 			["friends"] = known,
-			["sunduk"] = data["sunduk"].DeepClone(),
+			["sunduk"] = p["sunduk"].DeepClone(),
 			["dayBonus"] = new JsonObject { ["isDayBonus"] = bonus, ["dayBonus"] = (int)p["day"] },
 		};
 		JsonArray messages = (JsonArray)p["messages"];
