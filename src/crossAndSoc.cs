@@ -227,8 +227,8 @@ public class crossAndSoc : MonoBehaviour {
 			Destroy (_helpConnectFB);
 			_helpConnectFB = null;
 			Resources.UnloadUnusedAssets ();
-			// The login button is shown again only if the help window actually existed.
-			GameObject.Find ("/mainCore").GetComponent<statics>().visible_button_loggin(true);
+			// The login buttons follow the log-in state.
+			GameObject.Find ("/mainCore").GetComponent<apiScript>().isHasResponseSocNEW(GameObject.Find ("/mainCore").GetComponent<statics>().visible_button_loggin);
 		}
 	}
 

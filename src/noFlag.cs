@@ -263,10 +263,8 @@ public class noFlag : MonoBehaviour {
 			}else{
 				_cs.bankPinsFailed();
 			}
-			
+			_cs.error_add(status,string.Empty,id,_statics.money_price[4],message);
 		}
-		// Runs for every response, success included, always with price slot 4.
-		_cs.error_add(status,string.Empty,id,_statics.money_price[4],message);
 		
 	}
 

@@ -84,6 +84,7 @@ public class BuyingTests {
 			Assert.Equal("Ads removed", s.Text("miniWind/tittle"));
 			Assert.False(statics.userInfo.add_ads);
 			Assert.False(s.Active("bank/ButtonADS"));
+			Assert.DoesNotContain("/hotcould/android/php/v1/ini.php do=error_add", s.server.requests);
 		}
 	}
 
@@ -122,6 +123,7 @@ public class BuyingTests {
 			s.Run("send noFlag buyFlag", "wait 0.1");
 			Assert.Equal(160, statics.userInfo.flag);
 			Assert.Equal("Flags bought", s.Text("miniWind/tittle"));
+			Assert.DoesNotContain("/hotcould/android/php/v1/ini.php do=error_add", s.server.requests);
 
 			s.Run("send miniWind bt", "set noFlag/CheckboxControl tk2dUIToggleControl.IsOn true");
 			string printed = s.Run("send noFlag exit");

@@ -50,6 +50,14 @@ public class SocialTests {
 	}
 
 	[Fact]
+	public void ClosingTheHelpWindowWithoutLogInKeepsTheLogInButtons() {
+		using (Session s = new Session()) {
+			s.Run("wait 2", "send DayBonus okBT", "send StartLocation nizHELP", "send helpConnectFB exit");
+			Assert.True(s.Active("StartLocation/ButtonFB") && s.Active("StartLocation/ButtonHELP"));
+		}
+	}
+
+	[Fact]
 	public void OptionsLogIn() {
 		using (Session s = new Session()) {
 			s.Run("wait 2", "send DayBonus okBT", "send StartLocation upMENU", "wait 0.1", "send option onFB", "wait 0.2");
@@ -102,6 +110,17 @@ public class SocialTests {
 
 			s.Run("send yourMessages/panel/area/content exit");
 			Assert.False(s.Active("yourMessages") || s.Active("StartLocation/ButtonMAIL/moyak"));
+		}
+	}
+
+	[Fact]
+	public void AnsweringOneAskLeavesTheOthers() {
+		using (Session s = LoggedIn(p => p["messages"] = new JsonArray(Message("900001", "Anna Field", "ask", "no"), Message("900002", "Boris Lake", "ask", "no")))) {
+			string content = "yourMessages/panel/area/content/";
+			s.Run("send StartLocation mail", "wait 0.1", "set " + content + "900001/CheckboxControl tk2dUIToggleControl.IsOn true", "send yourMessages/panel/area/content send", "wait 0.3");
+			Assert.True(s.Active(content + "900001/galka") && !s.Active(content + "900002/galka"));
+			s.Run("set " + content + "900002/CheckboxControl tk2dUIToggleControl.IsOn true");
+			Assert.Contains("FB app request to 900002", s.Run("send yourMessages/panel/area/content send", "wait 0.3"));
 		}
 	}
 

@@ -58,6 +58,8 @@ public class WebTests {
 			Assert.Equal("", s.Text("gameMC/ButtonNextLevel/tx"));
 			s.Run("send gameMC/coreGame openBankPoints", "send bank buyPoints2", "wait 0.1");
 			Assert.Equal("Flags not bought", s.Text("miniWind/tittle"));
+			s.Run("send miniWind bt", "send bank selectCoins", "send bank ads", "wait 0.1");
+			Assert.Equal("Ads not removed", s.Text("miniWind/tittle"));
 		}
 	}
 

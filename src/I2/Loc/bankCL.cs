@@ -180,9 +180,8 @@ public class bankCL : MonoBehaviour {
             {
                 _crossAndSoc.bankmaxxPinsFailed();
             }
-
+            _crossAndSoc.error_add(status, string.Empty, id, summ, message);
         }
-        _crossAndSoc.error_add(status, string.Empty, id, summ, message);
 
 
     }

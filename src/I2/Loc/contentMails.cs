@@ -248,7 +248,7 @@ namespace I2.Loc
         {
             for (int i = 0; i < statics.userInfo.messageArr.Count; i++)
             {
-                if (statics.userInfo.messageArr[i]["vid"].str.Equals("ask") && statics.userInfo.messageArr[i]["status"].str.Equals("no"))
+                if (statics.userInfo.messageArr[i]["vid"].str.Equals("ask") && statics.userInfo.messageArr[i]["status"].str.Equals("no") && statics.userInfo.messageArr[i]["uid"].str.Equals(str))
                 {
                     statics.userInfo.messageArr[i]["status"] = JSONObject.CreateStringObject("ok");
                 }
