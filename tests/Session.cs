@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -58,6 +59,11 @@ public class Session : IDisposable {
 	public string Plant(float px, float py) {
 		float x = -233.9436f - 712.4f + px * 1.02811f * 2.78125f, y = -55.83917f + 472f - py * 2.860606f;
 		return Run(FormattableString.Invariant($"mouse {x} {y}"), "send gameMC/holst_collaider OnMouseUp", "send gameMC/coreGame popal_mobile", "wait 1.5");
+	}
+
+	/// Sends the server what another player's game sends.
+	public void Post(string form) {
+		using (HttpClient c = new HttpClient()) c.PostAsync("http://127.0.0.1:" + port + "/hotcould/android/php/v1/ini.php", new StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Dispose();
 	}
 
 	/// Runs the commands and gives what they printed.

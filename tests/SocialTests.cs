@@ -125,6 +125,35 @@ public class SocialTests {
 	}
 
 	[Fact]
+	public void SamplePlayerAsksWithHerNameAndStandsOnceInTheTop() {
+		using (Session s = new Session()) {
+			s.Post("do=ask_pins&uid=900001&uids=device-0001,700001&name=&photo=");
+			s.Restart();
+			s.Run("wait 2", "send StartLocation mail", "wait 0.2");
+			Assert.Equal("Anna Field", s.Text("yourMessages/panel/area/content/900001/nameTX"));
+			Assert.Contains("/p/900001.png", s.server.requests);
+			s.Run("send yourMessages/panel/area/content exit", "send StartLocation reating", "wait 0.2");
+			Assert.Equal(new[] { "Anna Field", "Boris Lake", "Carla Hill", "" }, GameObject.Find("reating/area/content").transform.Cast<Transform>().Select(r => r.Find("nameTX").GetComponent<tk2dTextMesh>().text));
+		}
+	}
+
+	[Fact]
+	public void MailboxKeepsMessagesUntilTakenOrAnswered() {
+		using (Session s = new Session("WEB", "FB", profile: p => p["messages"] = new JsonArray(Message("900001", "Anna Field", "ask", "no"), Message("900002", "Boris Lake", "send", "no")), uid: "100200300")) {
+			s.Run("wait 2", "send DayBonus okBT");
+			s.Restart("WEB", "FB");
+			s.Run("wait 2");
+			Assert.Equal("2", s.Text("StartLocation/ButtonMAIL/moyak/tx"));
+			s.Run("send StartLocation mail", "wait 0.2", "send yourMessages/panel/area/content chek_all", "send yourMessages/panel/area/content send", "wait 0.5");
+			Assert.Empty((JsonArray)s.server.Profile("100200300")["messages"]);
+			Assert.Equal(statics.userInfo.flag, (int)s.server.Profile("100200300")["flag"]);
+			Assert.Empty((JsonArray)s.server.Profile("900002")["messages"]);
+			JsonNode gift = s.server.Profile("900001")["messages"][0];
+			Assert.Equal(new[] { "send", "100200300", "Dana Stone" }, new[] { (string)gift["vid"], (string)gift["uid"], (string)gift["name"] });
+		}
+	}
+
+	[Fact]
 	public void EmptyMailboxInvitesAndCloses() {
 		using (Session s = new Session()) {
 			s.Run("wait 2", "send DayBonus okBT", "send StartLocation mail", "wait 0.1");

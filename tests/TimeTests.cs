@@ -59,6 +59,16 @@ public class TimeTests {
 	}
 
 	[Fact]
+	public void RefillCountdownGoesOnFromTheNewProfile() {
+		using (Session s = new Session()) {
+			s.Run("wait 2", "pause");
+			System.Threading.Thread.Sleep(2100);
+			s.Run("resume", "wait 0.1");
+			Assert.InRange(UnityEngine.GameObject.Find("mainCore").GetComponent<statics>().timeForUpFlag, 1, 598);
+		}
+	}
+
+	[Fact]
 	public void EscapeQuitsOnThePhone() {
 		using (Session s = new Session()) {
 			s.Run("wait 2", "key Escape", "wait 0.1");

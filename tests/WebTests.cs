@@ -49,6 +49,15 @@ public class WebTests {
 	}
 
 	[Fact]
+	public void OkShareWithoutFbLogInFails() {
+		using (Session s = new Session("WEB", "OK")) {
+			s.Level();
+			Assert.DoesNotContain("FB photo post", s.Run("send gameMC/coreGame askBT", "wait 0.3"));
+			Assert.Contains(s.server.requests, r => r.EndsWith("do=ingame_error_fb"));
+		}
+	}
+
+	[Fact]
 	public void FbWebStartsAsTheFbUserAndPaymentsFail() {
 		using (Session s = new Session("WEB", "FB")) {
 			s.Run("wait 2");

@@ -2,7 +2,8 @@
 // the account of account.json beside it (a user, friends who play and friends who don't) and
 // answers the Graph paths that iniFB asks for from that file; a photo post prints what it posts
 // and answers with an id; an app request answers with the ids it was sent to; a payment answers
-// unpaid. Answers come in the next frame.
+// unpaid. Before FB.Init and a log-in of this start, these answer an error, as the SDK does.
+// Answers come in the next frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,8 @@ namespace Facebook.Unity {
 	public static class FB {
 		static JsonObject account;
 		static int ids;
+		/// The start (Engine.starts) in which Init ran and in which a log-in succeeded.
+		static int initStart = -1, loginStart = -1;
 		/// Set only by a test's own call: the next log-in is cancelled.
 		public static bool nextLoginCancelled;
 
@@ -51,11 +54,15 @@ namespace Facebook.Unity {
 			Engine.Later(() => callback((T)(IResult)r));
 		}
 
-		public static void Init(InitDelegate onInitComplete) { Engine.Later(() => onInitComplete()); }
+		public static void Init(InitDelegate onInitComplete) { initStart = Engine.starts; Engine.Later(() => onInitComplete()); }
+
+		static bool LoggedIn { get { return loginStart == Engine.starts; } }
+		static readonly Result notLoggedIn = new Result { Error = "not logged in", RawResult = "{}" };
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) {
 			bool cancelled = nextLoginCancelled;
 			nextLoginCancelled = false;
+			if (!cancelled && initStart == Engine.starts) loginStart = Engine.starts;
 			Debug.Log("FB log-in " + (cancelled ? "cancelled" : "as " + Account["me"]["name"]));
 			Answer(callback, cancelled ? new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" } : new Result { RawResult = "{\"user_id\":\"" + Account["me"]["id"] + "\"}" });
 		}
@@ -64,6 +71,7 @@ namespace Facebook.Unity {
 		/// post to me/photos.
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData = null) {
 			string path = query.Split('?')[0].Trim('/');
+			if (!LoggedIn) { Answer(callback, notLoggedIn); return; }
 			JsonNode answer = null;
 			if (path == "me") answer = Account["me"].DeepClone();
 			else if (path == "me/friends" || path == "me/invitable_friends") answer = new JsonObject { ["data"] = Account[path.Substring(3)].DeepClone() };
@@ -78,6 +86,7 @@ namespace Facebook.Unity {
 		/// Sent to the given ids; with none, to the friends who don't play, as the friend selector
 		/// offers them.
 		public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, FacebookDelegate<IAppRequestResult> callback) {
+			if (!LoggedIn) { Answer(callback, notLoggedIn); return; }
 			List<string> sent = to != null ? to.ToList() : ((JsonArray)Account["invitable_friends"]).Select(f => (string)f["id"]).ToList();
 			Debug.Log("FB app request to " + string.Join(",", sent) + ": " + message);
 			Answer(callback, new Result { To = sent, RawResult = "{\"request\":\"req-" + (++ids) + "\"}" });
@@ -86,6 +95,7 @@ namespace Facebook.Unity {
 		public static class Canvas {
 			/// A payment always answers unpaid.
 			public static void Pay(string product, string action = "purchaseitem", int quantity = 1, FacebookDelegate<IPayResult> callback = null) {
+				if (!LoggedIn) { Answer(callback, notLoggedIn); return; }
 				Debug.Log("FB payment " + product + ": not paid");
 				Answer(callback, new Result { Error = "payment not completed", RawResult = "{\"error_code\":1383010}" });
 			}

@@ -1,7 +1,6 @@
 // A working replacement of the JSON object asset: parses and prints JSON, with the members the
 // scripts use (str, Count, indexers, CreateStringObject, true when not null).
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -25,11 +24,7 @@ public class JSONObject {
 	}
 
 	public JSONObject this[int index] {
-		get {
-			if (node is JsonArray a) return index >= 0 && index < a.Count ? new JSONObject(a[index]) : null;
-			if (node is JsonObject o) return index >= 0 && index < o.Count ? new JSONObject(o.ElementAt(index).Value) : null;
-			return null;
-		}
+		get { return node is JsonArray a && index >= 0 && index < a.Count ? new JSONObject(a[index]) : null; }
 	}
 
 	public JSONObject this[string name] {

@@ -14,6 +14,8 @@ namespace UnityEngine {
 		/// Exceptions that the scripts threw; the engine logs them and goes on, as the real one does.
 		public static int exceptions;
 		public static int frame;
+		/// Counts the starts in this process, so that a service's session ends with its start.
+		public static int starts;
 
 		internal static List<GameObject> roots = new List<GameObject>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
@@ -35,7 +37,7 @@ namespace UnityEngine {
 				foreach (Component c in g.components) c.destroyed = true;
 			}
 			roots.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); touching.Clear(); later.Clear();
-			frame = 0; Time.time = 0; exceptions = 0;
+			frame = 0; Time.time = 0; exceptions = 0; starts++;
 			Input.keys.Clear(); Application.quitRequested = false; AudioListener.volume = 1;
 		}
 

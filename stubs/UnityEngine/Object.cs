@@ -63,7 +63,6 @@ namespace UnityEngine {
 		internal string prefabName;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			AddRaw(typeof(Transform));
@@ -99,16 +98,13 @@ namespace UnityEngine {
 			return components.FirstOrDefault(c => type.IsInstanceOfType(c));
 		}
 
-		public Component AddComponent(Type type) {
-			Component c = AddRaw(type);
-			if (activeInHierarchy) Engine.Activate(this);
-			return c;
-		}
-
 		/// The component of that type; an object that has none gets one, as a blank placeholder.
 		public Component GetComponent(Type type) {
 			Component c = Find(type);
-			if (c == null && !type.IsAbstract) c = AddComponent(type);
+			if (c == null && !type.IsAbstract) {
+				c = AddRaw(type);
+				if (activeInHierarchy) Engine.Activate(this);
+			}
 			return c;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -156,8 +152,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		internal bool awoken, started, live;
 	}
 
@@ -200,18 +194,11 @@ namespace UnityEngine {
 		public void StopCoroutine(IEnumerator routine) {
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
 		}
-		public void StopCoroutine(string methodName) {
-			foreach (Coroutine c in Engine.coroutines) {
-				if (c.owner == this && c.routine.GetType().Name.Contains("<" + methodName + ">")) c.done = true;
-			}
-		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 		/// A repeat rate of 0 or less invokes once.
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
 	}

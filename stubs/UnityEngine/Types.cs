@@ -100,7 +100,7 @@ namespace UnityEngine {
 		public static float time;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input {
 		public static Vector3 mousePosition;
@@ -110,8 +110,8 @@ namespace UnityEngine {
 		public static void Press(KeyCode key) { keys.Add(key); }
 	}
 
-	public enum SystemLanguage { English, Russian, French, German, Spanish, Italian, Portuguese, Unknown }
-	public enum RuntimePlatform { Android, IPhonePlayer, WebGLPlayer, LinuxPlayer }
+	public enum SystemLanguage { English }
+	public enum RuntimePlatform { Android }
 
 	public static class Application {
 		public static bool quitRequested;
@@ -135,7 +135,7 @@ namespace UnityEngine {
 		public static void Log(object message) { Engine.output.WriteLine(message); }
 	}
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld }
 
 	public static class SystemInfo {
 		public static string deviceUniqueIdentifier = "device-0001";
@@ -148,14 +148,14 @@ namespace UnityEngine {
 		public static float volume = 1;
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor {
 		public static Texture2D current;
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { current = texture; }
 	}
 
-	public enum TextureFormat { RGB24, RGBA32, PVRTC_RGBA4, DXT1 }
+	public enum TextureFormat { RGB24, PVRTC_RGBA4, DXT1 }
 
 	public class Texture : Object {
 		public int width, height;

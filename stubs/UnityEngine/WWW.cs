@@ -27,14 +27,12 @@ namespace UnityEngine {
 
 	public class WWW : IDisposable {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		public readonly string url;
 		public string text = "";
 		public string error = "";
 		public byte[] bytes = new byte[0];
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form) {
-			this.url = url;
 			string host = Environment.GetEnvironmentVariable("GAME_HOST");
 			if (!string.IsNullOrEmpty(host)) url = Regex.Replace(url, @"^[a-zA-Z]+://[^/]*", host.TrimEnd('/'));
 			try {

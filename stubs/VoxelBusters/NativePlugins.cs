@@ -40,10 +40,10 @@ public static class NPSettings {
 namespace VoxelBusters.NativePlugins {
 
 	public enum eBillingTransactionState { PURCHASED, FAILED }
-	public enum eShareOptions { MESSAGE, MAIL, FB, TWITTER }
+	public enum eShareOptions { }
 	public enum eShareResult { CLOSED }
-	public enum NotificationType { None, Badge, Sound, Alert }
-	public enum eNotificationRepeatInterval { NONE, MINUTE, DAY }
+	public enum NotificationType { Alert }
+	public enum eNotificationRepeatInterval { NONE }
 
 	public class BillingProduct {
 		public string ProductIdentifier;

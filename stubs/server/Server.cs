@@ -2,7 +2,8 @@
 // each player's state by uid in memory and answers what the game sends, in the shapes the game
 // reads: …/php/v1/ini.php by its "do" field, …/levels/…/levelN.php with a block of 30 levels from
 // levels.json, and any other path with a blank PNG picture. New players start from the profile of
-// data.json, whose players also stand in the top.
+// data.json; its players are players like the others. A mailbox keeps each message until it is
+// taken or answered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +32,10 @@ public class GameServer {
 	GameServer(int port) {
 		data = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
 		levels = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "levels.json")));
+		foreach (JsonObject f in ((JsonArray)data["players"]).Cast<JsonObject>()) {
+			JsonObject p = Profile((string)f["uid"]);
+			foreach (KeyValuePair<string, JsonNode> kv in f) p[kv.Key] = kv.Value.DeepClone();
+		}
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 	}
@@ -91,6 +96,7 @@ public class GameServer {
 			p = (JsonObject)data["profile"].DeepClone();
 			p["uid"] = uid;
 			p["messages"] = new JsonArray();
+			p["timer"] = Now();
 			players[uid] = p;
 		}
 		return p;
@@ -122,8 +128,8 @@ public class GameServer {
 			case "localization": p["systemLanguage"] = Get(form, "localeACTIV"); break;
 			case "top": return Response(new JsonObject { ["topAll"] = Top(uid, null) });
 			case "topFR": return Response(new JsonObject { ["topAll"] = Top(uid, Get(form, "uidFR").Split(',')) });
-			case "mail_send":
-			case "mail_ask": Send(form, "send"); break;
+			case "mail_send": Take(p, form, "send"); p["flag"] = Int(form, "pins"); break;
+			case "mail_ask": Take(p, form, "ask"); Send(form, "send"); break;
 			case "ask_pins": Send(form, "ask"); break;
 			case "remove_add": p["removeADS"] = 1; break;
 			case "10_max_pins_shop": p["maxFlag"] = (int)p["maxFlag"] + 10; break;
@@ -134,8 +140,7 @@ public class GameServer {
 	static JsonObject Response(JsonNode r) { return new JsonObject { ["response"] = r }; }
 
 	int UpTime(JsonObject p) {
-		long since = p.ContainsKey("timer") ? Now() - (long)p["timer"] : 0;
-		return (int)Math.Max(0, 600 - since);
+		return (int)Math.Max(0, 600 - (Now() - (long)p["timer"]));
 	}
 
 	JsonObject Information(JsonObject p) {
@@ -167,15 +172,13 @@ public class GameServer {
 			["dayBonus"] = new JsonObject { ["isDayBonus"] = bonus, ["dayBonus"] = (int)p["day"] },
 		};
 		JsonArray messages = (JsonArray)p["messages"];
-		if (messages.Count > 0) {
-			r["messages_pins"] = messages.DeepClone();
-			p["messages"] = new JsonArray();
-		}
+		if (messages.Count > 0) r["messages_pins"] = messages.DeepClone();
 		return Response(r);
 	}
 
+	/// The players who started: a uid that only received a message is not one.
 	IEnumerable<JsonObject> All() {
-		return players.Values.Concat(((JsonArray)data["players"]).Cast<JsonObject>());
+		return players.Values.Where(p => (string)p["soc"] != "");
 	}
 
 	/// The players by level, the asking one marked true in uid.
@@ -195,6 +198,13 @@ public class GameServer {
 				["uid"] = Get(form, "uid"), ["name"] = Get(form, "name") != "" ? Get(form, "name") : (string)from["name"],
 				["photo"] = Get(form, "photo") != "" ? Get(form, "photo") : (string)from["picture"], ["vid"] = vid, ["status"] = "no" });
 		}
+	}
+
+	/// The messages of that kind from those senders leave the player's mailbox.
+	void Take(JsonObject p, Dictionary<string, string> form, string vid) {
+		string[] from = Get(form, "uids").Split(',');
+		JsonArray messages = (JsonArray)p["messages"];
+		foreach (JsonNode m in messages.Where(m => (string)m["vid"] == vid && from.Contains((string)m["uid"])).ToList()) messages.Remove(m);
 	}
 
 	public static void Main(string[] args) {

@@ -17,9 +17,8 @@ public class tk2dSprite : tk2dBaseSprite {
 public class tk2dSpriteAnimator : MonoBehaviour {
 	/// The frame shown.
 	public int frame;
-	public bool playing = true;
 	public void SetFrame(int currFrame) { frame = currFrame; }
-	public void Stop() { playing = false; }
+	public void Stop() { }
 }
 
 public class tk2dSpriteFromTexture : MonoBehaviour {
@@ -41,7 +40,6 @@ public class tk2dUIToggleControl : MonoBehaviour {
 /// Setting SelectedIndex sends the group's change message (named in its prefab) to the object the
 /// prefab names, with the group as argument, as the real one does.
 public class tk2dUIToggleButtonGroup : MonoBehaviour {
-	public GameObject sendMessageTarget;
 	public string SendMessageOnChangeMethodName = "";
 	int selected = -1;
 	public int SelectedIndex {
@@ -49,7 +47,7 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour {
 		set {
 			if (selected == value) return;
 			selected = value;
-			if (!string.IsNullOrEmpty(SendMessageOnChangeMethodName)) (sendMessageTarget ?? gameObject).SendMessage(SendMessageOnChangeMethodName, this);
+			if (!string.IsNullOrEmpty(SendMessageOnChangeMethodName)) gameObject.SendMessage(SendMessageOnChangeMethodName, this);
 		}
 	}
 }
