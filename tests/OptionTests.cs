@@ -50,7 +50,7 @@ public class OptionTests {
 			Assert.Equal("Language: English", s.Text("language/tittle"));
 
 			s.Run("set language/area/content tk2dUIToggleButtonGroup.SelectedIndex 1");
-			Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
+			Assert.Equal("Langue : Français", s.Text("language/tittle"));
 			s.Run("set language/area/content tk2dUIToggleButtonGroup.SelectedIndex 5");
 			Assert.Equal("Язык: Русский", s.Text("language/tittle"));
 			Assert.Equal("Язык: Русский", s.Text("option/ButtonLang"));
@@ -66,6 +66,22 @@ public class OptionTests {
 			s.Restart();
 			s.Run("wait 2");
 			Assert.Equal("Ваш уровень: 1", s.Text("StartLocation/youleveltx"));
+		}
+	}
+
+	[Fact]
+	public void GermanStaysAfterARestartWithItsRiddle() {
+		using (Session s = Options()) {
+			s.Run("send option laung", "wait 0.1", "set language/area/content tk2dUIToggleButtonGroup.SelectedIndex 3", "send language/area/content accept");
+			Assert.Equal("Sprache: Deutsch", s.Text("option/ButtonLang"));
+			Assert.Equal("German", (string)s.server.Profile("device-0001")["systemLanguage"]);
+
+			s.Restart();
+			s.Run("wait 2");
+			Assert.Equal("Dein Level: 1", s.Text("StartLocation/youleveltx"));
+			s.Run("send StartLocation newGame", "wait 2", "send helpWind button");
+			Assert.Equal("Wo geht die Sonne auf?", s.Text("gameMC/zagadka_text"));
+			Assert.Contains("/hotcould/level_img/sun_de.png", s.server.requests);
 		}
 	}
 
