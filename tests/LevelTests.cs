@@ -52,6 +52,21 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void LaterLevelOnAnotherDeviceOpensItsWindowAndThatLevel() {
+		using (Session s = new Session()) {
+			s.Level();
+			s.Plant(130, 110);
+			s.server.Profile("device-0001")["level"] = 3;
+			s.Run("send LevelComp nextBt", "wait 1");
+			Assert.True(s.Active("notOneDeviseFB"));
+			s.Run("send notOneDeviseFB closeBt", "wait 1");
+			Assert.False(s.Active("notOneDeviseFB"));
+			Assert.Equal("Where is the bird?", s.Text("gameMC/zagadka_text"));
+			Assert.Equal(3, (int)s.server.Profile("device-0001")["level"]);
+		}
+	}
+
+	[Fact]
 	public void LeavingKeepsThePlantedFlagsForTheNextStart() {
 		using (Session s = new Session()) {
 			s.Level();
@@ -94,6 +109,19 @@ public class LevelTests {
 			s.Run("send gameMC/coreGame kubikBT");
 			Assert.Equal("Buy coins", s.Text("bank/tittle"));
 			Assert.False(s.Active("gameMC/coreGame/KubikAnimMc(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void TapUnderAnOpenWindowPlantsNothing() {
+		using (Session s = new Session(profile: p => p["level"] = 2)) {
+			s.Level();
+			s.Plant(100, 40);
+			s.Plant(560, 320);
+			s.Plant(20, 300);
+			Assert.Equal("Free dice", s.Text("helpWind/levelOkTx"));
+			s.Plant(300, 300);
+			Assert.Equal(37, statics.userInfo.flag);
 		}
 	}
 

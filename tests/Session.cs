@@ -55,10 +55,12 @@ public class Session : IDisposable {
 		if (Active("helpWind")) Run("send helpWind button");
 	}
 
-	/// Aims at a point of the picture (in its pixels) and plants a flag there.
+	/// Aims at a point of the picture (in its pixels) and, when the OK button shows, taps it to plant
+	/// a flag there.
 	public string Plant(float px, float py) {
 		float x = -233.9436f - 712.4f + px * 1.02811f * 2.78125f, y = -55.83917f + 472f - py * 2.860606f;
-		return Run(FormattableString.Invariant($"mouse {x} {y}"), "send gameMC/holst_collaider OnMouseUp", "send gameMC/coreGame popal_mobile", "wait 1.5");
+		string printed = Run(FormattableString.Invariant($"mouse {x} {y}"), "send gameMC/holst_collaider OnMouseUp");
+		return printed + Run(Active("gameMC/ButtonOK") ? "send gameMC/coreGame popal_mobile" : "", "wait 1.5");
 	}
 
 	/// Sends the server what another player's game sends.

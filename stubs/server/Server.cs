@@ -116,10 +116,14 @@ public class GameServer {
 				p["kubmap"] = Get(form, "kubmap").TrimEnd(';');
 				break;
 			case "level":
-				p["level"] = Int(form, "level"); p["mony"] = Int(form, "mony"); p["flag"] = Int(form, "flag");
-				p["flagmap"] = ""; p["kubmap"] = "";
+				// Asked for a level below the one held: the player went on on another device.
+				bool other = Int(form, "level") < (int)p["level"];
+				if (!other) {
+					p["level"] = Int(form, "level"); p["mony"] = Int(form, "mony"); p["flag"] = Int(form, "flag");
+					p["flagmap"] = ""; p["kubmap"] = "";
+				}
 				JsonObject info = Information(p);
-				info["game_other_device"] = false;
+				info["game_other_device"] = other;
 				return Response(new JsonObject { ["information"] = info, ["sunduk"] = p["sunduk"].DeepClone() });
 			case "timer": p["timer"] = long.Parse(Get(form, "timeForUpFlag")); break;
 			case "timerUP": p["flag"] = Math.Min((int)p["flag"] + 5, (int)p["maxFlag"]); p["timer"] = Now(); break;
