@@ -64,7 +64,7 @@ public class WebTests {
 			Assert.Equal("100200300", statics.userInfo.id);
 			Assert.Equal("FB", (string)s.server.Profile("100200300")["soc"]);
 			s.Run("send DayBonus okBT", "send StartLocation newGame", "wait 1", "send helpWind button");
-			Assert.Equal("", s.Text("gameMC/ButtonNextLevel/tx"));
+			Assert.Equal("$0.99", s.Text("gameMC/ButtonNextLevel/tx"));
 			s.Run("send gameMC/coreGame openBankPoints", "send bank buyPoints2", "wait 0.1");
 			Assert.Equal("Flags not bought", s.Text("miniWind/tittle"));
 			s.Run("send miniWind bt", "send bank selectCoins", "send bank ads", "wait 0.1");
