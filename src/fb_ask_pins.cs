@@ -11,13 +11,18 @@ public class fb_ask_pins : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs after the social login; the ask request is sent only if the login succeeded.
+	/// Runs after the social login; the ask request is sent only if the login succeeded, and a
+	/// failed login answers as a failed ask.
 	/// </summary>
 	private void next_f(bool resp)
 	{
 		if (resp)
 		{
 			GameObject.Find("/mainCore").GetComponent<apiScript>().ask_frends(new apiScript.delegate_ask_frends(this.responseASK), I2.Loc.LocalizationManager.GetTermTranslation("АПИ текст для спросить флажки", false), string.Empty, this.strASK);
+		}
+		else
+		{
+			this.responseASK(false, string.Empty);
 		}
 	}
 

@@ -47,6 +47,12 @@ public class firstFB : MonoBehaviour {
 		
 		yield return www;
 		
+		// A failed download is reported as a failed share, and nothing is posted.
+		if (!string.IsNullOrEmpty (www.error)) {
+			resp_share (false);
+			yield break;
+		}
+		
 		// The downloaded texture is re-encoded as PNG for the form, and the texture itself is also
 		// handed to shareIMGSOC.
 		var screenshot = www.texture.EncodeToPNG();

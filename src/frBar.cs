@@ -51,6 +51,8 @@ public class frBar : MonoBehaviour
 	void addFriends()
 	{
 		int length = statics.userInfo.freandsArr.Count;
+		// Avatars still loading for the slots' previous friends are dropped.
+		StopAllCoroutines();
 
         for(int i=0;i<9;i++) {
 

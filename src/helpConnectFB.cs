@@ -24,7 +24,7 @@ public class helpConnectFB : MonoBehaviour
 
 	/// <summary>
 	/// The waiting window always closes. The help popup closes only on success; otherwise it stays
-	/// open with ButtonGo hidden.
+	/// open with ButtonGo shown again, so the login can be retried.
 	/// </summary>
 	private void null_fun(bool resp)
 	{
@@ -32,6 +32,10 @@ public class helpConnectFB : MonoBehaviour
 		if (resp)
 		{
 			GameObject.Find("/CrossAndSoc").GetComponent<crossAndSoc>().destroy_add_fb_help();
+		}
+		else
+		{
+			base.gameObject.transform.Find("ButtonGo").gameObject.SetActive(true);
 		}
 	}
 }

@@ -247,7 +247,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 		}
 		
 		var uids=String.Join(",",temp);
-		countApiFrendsForCikl=countApiFrendsForCikl+99;
+		countApiFrendsForCikl=countApiFrendsForCikl+100;
 		
 		Dictionary<string, string> arguments1 = new Dictionary<string, string>{
 			{"method", "users.getInfo"},
@@ -369,6 +369,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 				response_soc=true;
 				_delegare_StartGame(true);
 				_delegare_StartGame=null;
+				if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			}
 			
 		}else if(countApiOk==3 && countApiFrends==0){
@@ -376,6 +377,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 			response_soc=true;
 			_delegare_StartGame(true);
 			_delegare_StartGame=null;
+			if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			
 		}else if(countApiOk==2){
 			countApiOk++;
@@ -412,6 +414,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 				response_soc=true;
 				_delegare_StartGame(true);
 				_delegare_StartGame=null;
+				if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			}
 			
 			
@@ -481,6 +484,10 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 			}
 
 
+		}
+
+		if(jsonObject["method"].str.Equals("showInvite")){
+			_delegate_invaite_frends(jsonObject["result"].str.Equals("ok"),jsonObject["data"].str);
 		}
 
 		if(jsonObject["method"].str.Equals("showPayment")){

@@ -26,6 +26,8 @@ public class levelComp : MonoBehaviour {
 	private IEnumerator StartbuttonShare() {
 		WWW www = new WWW ("http://images.example/hotcould/posting/" + statics.userOptions.posting_url + "_" + I2.Loc.LocalizationManager.CurrentLanguage + ".jpg");
 		yield return www;
+		if (!string.IsNullOrEmpty (www.error))
+			yield break;
 		WWWForm wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData ("image", www.texture.EncodeToPNG (), "InteractiveConsole.png");
 		string str_share = I2.Loc.LocalizationManager.GetTermTranslation ("АПИ текст на кнопку уровень пройден", false).Replace ("{LEVEL}", statics.userInfo.level.ToString ());

@@ -18,7 +18,7 @@ public class top_core : MonoBehaviour {
 	/// Row count of the list on screen. The clearing loops destroy exactly this many rows from
 	/// all_flags, so it must match that list.
 	/// </summary>
-	private int top_friendsCount = 100;
+	private int top_friendsCount = 0;
 	private ArrayList all_flags = new ArrayList();
 
 	void Start () {
@@ -296,12 +296,13 @@ public class top_core : MonoBehaviour {
 	
 	/// <summary>
 	/// Removes the current rows and reloads the global list. all_flags stays null until the
-	/// response builds a new one.
+	/// response builds a new one; the rows' avatar loads stop with them.
 	/// </summary>
 	public void top100() {
 		
 		Debug.Log ("top100");
 		
+		StopAllCoroutines ();
 		for(int i = 0; i < top_friendsCount; i++)
 		{
 			// Unity's null check also skips rows that are already destroyed.
@@ -332,6 +333,7 @@ public class top_core : MonoBehaviour {
 			
 			Debug.Log ("===== User login");
 			
+			StopAllCoroutines ();
 			for(int i = 0; i < top_friendsCount; i++)
 			{
 				if(all_flags[i] as GameObject != null)
@@ -356,7 +358,7 @@ public class top_core : MonoBehaviour {
 	
 	/// <summary>
 	/// Loads an avatar into row i. A URL with a "gif" segment is replaced by the stub image, and a
-	/// failed load starts over with the stub URL.
+	/// failed load starts over once with the stub URL.
 	/// </summary>
 	IEnumerator load_photo(int i, string foto) {
 		
@@ -391,7 +393,8 @@ public class top_core : MonoBehaviour {
 			
 			Debug.Log ("t "+www.error);
 		
-			StartCoroutine(load_photo(i,"https://avatars.example/ok/stub_50x50.jpg"));
+			if (!foto.Equals ("https://avatars.example/ok/stub_50x50.jpg"))
+				StartCoroutine(load_photo(i,"https://avatars.example/ok/stub_50x50.jpg"));
 			
 		}else{
 			

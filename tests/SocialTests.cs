@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Text.Json.Nodes;
 using Facebook.Unity;
 using UnityEngine;
@@ -41,7 +42,7 @@ public class SocialTests {
 			FB.nextLoginCancelled = true;
 			s.Run("wait 0.2");
 			Assert.False(s.Active("miniWind"));
-			Assert.True(s.Active("helpConnectFB"));
+			Assert.True(s.Active("helpConnectFB") && s.Active("helpConnectFB/ButtonGo"));
 			Assert.Equal("", statics.userInfo.idParent);
 
 			s.Run("send helpConnectFB exit", "send StartLocation nizHELP", "send helpConnectFB fbconnect", "wait 0.2");
@@ -85,6 +86,13 @@ public class SocialTests {
 			Assert.Equal(new[] { "Anna Field", "Boris Lake", "" }, rows.Select(r => r.Find("nameTX").GetComponent<tk2dTextMesh>().text));
 			s.Run("send reating/area/content exit");
 			Assert.False(s.Active("reating"));
+
+			// Switching before a list or its avatars have come, then avatars that fail to load:
+			// each row tries its photo and the stub once.
+			s.Run("send StartLocation reating", "wait 0.034", "send reating/area/content top100", "wait 0.034", "send reating/area/content topFR");
+			s.server.Stop();
+			Assert.Equal(6, Regex.Matches(s.Run("wait 1"), "^t ", RegexOptions.Multiline).Count);
+			Assert.Equal(3, GameObject.Find("reating/area/content").transform.childCount);
 		}
 	}
 
@@ -203,6 +211,11 @@ public class SocialTests {
 
 			s.Run("send CrossAndSoc f_successOkFB", "send successOkFB okbt");
 			Assert.False(s.Active("successOkFB"));
+
+			// Without its picture, nothing is posted.
+			s.Run("send CrossAndSoc fbFirst");
+			s.server.Stop();
+			Assert.DoesNotContain("FB photo post", s.Run("send FirstFB share", "wait 0.3"));
 		}
 	}
 

@@ -45,6 +45,11 @@ public class WebTests {
 			Assert.False(s.Active("option/ButtonRate"));
 			Assert.True(s.Active("option/ButtonINVAITE"));
 			Assert.Contains("OK invite", s.Run("send option INVAITE"));
+
+			string invited = null;
+			GameObject.Find("/mainCore").GetComponent<apiScript>().invaite_frends((resp, uids) => invited = resp + " " + uids, "Come");
+			s.Run("wait 0.1");
+			Assert.Equal("True 500201,500202", invited);
 		}
 	}
 

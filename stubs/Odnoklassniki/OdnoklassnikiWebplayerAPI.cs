@@ -1,7 +1,7 @@
 // Stand-in for the web page's social API (OdnoklassnikiWebplayerAPI): a plain stand-in. Its
 // account is account.json beside it; each API method is answered in the next frame through
-// APIMethodCallback; notifications answer ok with the uids, invites are printed, and payments
-// answer unpaid, through JSMethodCallback.
+// APIMethodCallback; notifications answer ok with the uids, invites answer ok with the friends
+// who don't play, and payments answer unpaid, through JSMethodCallback.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,8 @@ public class OdnoklassnikiWebplayerAPI : MonoBehaviour {
 
 	protected void JSshowInvite(string text, string args, string uids) {
 		Debug.Log("OK invite: " + text);
+		string data = string.Join(",", ((JsonArray)Account["users"]).Select(u => (string)u["uid"]).Where(u => !((JsonArray)Account["appUsers"]).Any(a => (string)a == u)));
+		Engine.Later(() => JSMethodCallback(new JsonObject { ["method"] = "showInvite", ["result"] = "ok", ["data"] = data }.ToJsonString()));
 	}
 
 	protected void JSshowPayment(string name, string description, string code, int price, string options, string attributes, string currency, string callback) {

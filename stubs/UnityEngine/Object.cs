@@ -172,6 +172,7 @@ namespace UnityEngine {
 
 	public class Coroutine {
 		internal IEnumerator routine;
+		internal string method;
 		internal MonoBehaviour owner;
 		internal int resumeFrame;
 		internal bool done;
@@ -189,10 +190,19 @@ namespace UnityEngine {
 			return c;
 		}
 		public Coroutine StartCoroutine(string methodName) {
-			return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
+			Coroutine c = StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
+			if (c != null) c.method = methodName;
+			return c;
 		}
 		public void StopCoroutine(IEnumerator routine) {
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
+		}
+		/// Stops the coroutines started by that method name.
+		public void StopCoroutine(string methodName) {
+			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.method == methodName) c.done = true;
+		}
+		public void StopAllCoroutines() {
+			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
 		}
 
 		/// A repeat rate of 0 or less invokes once.

@@ -55,9 +55,9 @@ namespace I2.Loc
 			Galka = GameObject.Find("askPins/Check_all/Galka").gameObject;
 			Galka.SetActive(false);
 
-			// The scroll length is derived from all_count; for example, 10 rows give 132*10/2-217
-			// = 443. search_fr does not recompute it.
-			this.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = 132 * (all_count) / 2 - 217;
+			// The scroll length is derived from the lines of two that all_count fills; for example,
+			// 9 or 10 rows give 132*5-217 = 443. search_fr does not recompute it.
+			this.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = 132 * ((all_count + 1) / 2) - 217;
 		}
 		/// <summary>
 		/// Rebuilds the list from scratch with only the friends whose name contains the search
@@ -98,19 +98,22 @@ namespace I2.Loc
 		}
 		
 		/// <summary>
-		/// Parameter i indexes all_flags as it was when the coroutine started. A search that runs
-		/// meanwhile replaces the list, so the try/catch absorbs a stale index.
+		/// Parameter i indexes all_flags as it was when the coroutine started, and the row is taken
+		/// then. A search that runs meanwhile replaces the list, so the try/catch absorbs a row that
+		/// is gone.
 		/// </summary>
 		IEnumerator load_photo(int i, string foto) {
 			WWW www = new WWW(foto);
+			GameObject row = all_flags[i] as GameObject;
 			
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error)) {
 				Debug.Log(www.error);
+				www.Dispose();
 			} else {
 				try {
-					(all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1, 1, TextureFormat.PVRTC_RGBA4, false);
-					www.LoadImageIntoTexture((all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture as Texture2D);
+					row.transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1, 1, TextureFormat.PVRTC_RGBA4, false);
+					www.LoadImageIntoTexture(row.transform.Find("ava").GetComponent<Renderer>().material.mainTexture as Texture2D);
 					www.Dispose();www = null;
 				} catch {
 					Debug.Log(" ask pins catch ");
@@ -192,6 +195,7 @@ namespace I2.Loc
 			WWW www = new WWW(statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", form);
 			
 			yield return www;
+			www.Dispose();
 			// Closes the window whether or not the server request succeeded.
 			this.exit();
 		}

@@ -78,6 +78,7 @@ namespace I2.Loc
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("cm " + www.error);
+                www.Dispose();
             }
             else
             {
