@@ -181,6 +181,7 @@ public class content_lang : MonoBehaviour
 		{
 			statics._crossAndSoc.netFailed(form, string.Concat(new string[] { statics.userOptions._url_server, "php/", statics.userOptions._url_server_vers_php, "/ini.php" }), false, null);
 		}
+		www.Dispose();
 	}
 
 	/// <summary>

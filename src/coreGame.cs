@@ -89,6 +89,7 @@ public class coreGame : MonoBehaviour {
 		captured.Apply();
 		camera.targetTexture=null;
 		RenderTexture.active=null;
+		Destroy(rt);
 		byte[] bytes = captured.EncodeToPNG();
 		WWWForm wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData("image", bytes, "InteractiveConsole.png");
@@ -120,6 +121,7 @@ public class coreGame : MonoBehaviour {
 		captured.Apply();
 		camera.targetTexture=null;
 		RenderTexture.active=null;
+		Destroy(rt);
 		byte[] bytes = captured.EncodeToPNG();
 		WWWForm wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData("image", bytes, "InteractiveConsole.png");
@@ -326,7 +328,7 @@ public class coreGame : MonoBehaviour {
 			Resources.UnloadUnusedAssets();
 		} else {
 			if (proverka_taskaen_scale_kubikEXIT ()) {
-				StopCoroutine (MoveProgressBar ());
+				StopCoroutine ("MoveProgressBar");
 				core.GameFalseMapTrue ();
 				if (SundukMc != null) {
 					Destroy (SundukMc);
@@ -344,7 +346,7 @@ public class coreGame : MonoBehaviour {
 	public void restarMoveProgressBar(){
 		if (!(statics.userOptions.finishlevel == statics.userInfo.level)) {
 			transform.parent.Find ("zagadka_text").gameObject.GetComponent<tk2dTextMesh> ().text = zagadka ().Replace ("\\\"", "\"").Replace("`","'");
-			StartCoroutine (MoveProgressBar());
+			StartCoroutine ("MoveProgressBar");
 			transform.parent.Find ("krabBablImg").gameObject.SetActive (false);
 			transform.parent.Find ("krabBablText").gameObject.SetActive (false);
 			holst.GetComponent<Renderer> ().material.mainTexture = null; 
@@ -597,6 +599,7 @@ public class coreGame : MonoBehaviour {
 		}
 	}
 	private void LevelNEW(bool cashh=false){
+		StopCoroutine ("MoveProgressBar");
 		Resources.UnloadUnusedAssets();
 		transform.parent.Find("zagl_kub").gameObject.SetActive(false);
 		pobeda_in_level = false;
@@ -630,7 +633,7 @@ public class coreGame : MonoBehaviour {
 			krab.SetFrame (2);
 			progressBarValu = 0.4f;
 			smoothTime=0.007f;
-			StartCoroutine (MoveProgressBar());
+			StartCoroutine ("MoveProgressBar");
 			smoothTime=1.7f;
 			transform.parent.Find ("holst_collaider").GetComponent<tk2dBaseSprite>().color=new Color(1,1,1,0);
 			if (!statics.userInfo.mapflag.Equals (string.Empty)) {
@@ -687,7 +690,7 @@ public class coreGame : MonoBehaviour {
 			krab.SetFrame (2);
 			progressBarValu = 0.4f;
 			smoothTime=0.007f;
-			StartCoroutine (MoveProgressBar());
+			StartCoroutine ("MoveProgressBar");
 			smoothTime=1.7f;
 			holstGameObject.is_blochim_vse = true;
 			transform.parent.Find ("krabBablImg").gameObject.SetActive (true);
@@ -922,6 +925,12 @@ public class coreGame : MonoBehaviour {
 	}
 	private IEnumerator requestHandler(WWW wArg) {
 		yield return wArg; // Wait for download to complete
+		if (!string.IsNullOrEmpty (wArg.error)) {
+			// The loading picture stays; the level asks again when it is opened next.
+			Debug.Log ("www.error "+wArg.error.ToString());
+			wArg.Dispose();
+			yield break;
+		}
 		holst.GetComponent<Renderer>().material.mainTexture = null; //Изначально ничего не отображаем
 		holst.GetComponent<Renderer>().material.mainTexture=new Texture2D(1, 1, TextureFormat.PVRTC_RGBA4, false);
 		wArg.LoadImageIntoTexture(holst.GetComponent<Renderer>().material.mainTexture as Texture2D); // Загружаем PNG картинку в текстуру

@@ -97,8 +97,8 @@ public class game : MonoBehaviour {
     /// <returns></returns>
     IEnumerator MoveProgressBar()
     {
-        // Runs until the object is stopped or destroyed; each restart_krab call adds another loop
-        // running alongside.
+        // Runs until the object is stopped or destroyed; restart_krab stops the running loop before
+        // it starts a new one.
         while (true)
         {
             // Eases the displayed value toward progressBarValu; smoothTime is read on every step,
@@ -166,15 +166,15 @@ public class game : MonoBehaviour {
         // The -80 offset brings each circle back down by the 80 added to Bolvanki's height.
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_1").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
         //--вот дальше идут все квадраты на которые растягивается дырка по порядку
-        _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_2").GetComponent<CircleCollider2D>().radius = per_detect * 10 * 100;
+        _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_2").GetComponent<CircleCollider2D>().radius = per_detect * 10 / 100;
 		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_2").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
-		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_3").GetComponent<CircleCollider2D>().radius = per_detect * 40 * 100;
+		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_3").GetComponent<CircleCollider2D>().radius = per_detect * 40 / 100;
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_3").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
-		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_4").GetComponent<CircleCollider2D>().radius = per_detect * 70 * 100;
+		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_4").GetComponent<CircleCollider2D>().radius = per_detect * 70 / 100;
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_4").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
-		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_5").GetComponent<CircleCollider2D>().radius = per_detect * 80 * 100;
+		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_5").GetComponent<CircleCollider2D>().radius = per_detect * 80 / 100;
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_5").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
-		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_6").GetComponent<CircleCollider2D>().radius = per_detect * 100 * 100;
+		_new_mega_flag.gameObject.transform.Find("Bolvanki/sector_6").GetComponent<CircleCollider2D>().radius = per_detect * 100 / 100;
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_6").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_7").GetComponent<CircleCollider2D>().radius = 1000;
         _new_mega_flag.gameObject.transform.Find("Bolvanki/sector_7").GetComponent<CircleCollider2D>().offset = new Vector3(0, -80f, 0);
@@ -201,7 +201,7 @@ public class game : MonoBehaviour {
 			{
 				// Angle of the direction to the centre flag in degrees from +x, then shifted by 90
 				// before it is applied.
-				Vector3 diff = _flags_centr.transform.position - (old_flags2[i] as GameObject).transform.localPosition;
+				Vector3 diff = _flags_centr.transform.position - (old_flags2[i] as GameObject).transform.position;
 				diff.Normalize ();
 				float rot_z = Mathf.Atan2 (diff.y, diff.x) * Mathf.Rad2Deg;
                 rot_z += 90;
@@ -239,7 +239,7 @@ public class game : MonoBehaviour {
         // StartCoroutine runs the first step at once, so that step uses 0.007, and every later
         // step uses the 1.7 set below.
         smoothTime = 0.007f;
-        StartCoroutine(MoveProgressBar());
+        StartCoroutine("MoveProgressBar");
         ///---------- иллюстрация с появлением
         zagadka_tx.text = zagadka;
         smoothTime = 1.7f;
@@ -248,12 +248,15 @@ public class game : MonoBehaviour {
 
     public void restart_krab()
     {
-        StartCoroutine(MoveProgressBar());
+        StopCoroutine("MoveProgressBar");
+        StartCoroutine("MoveProgressBar");
     }
 
     IEnumerator requestHandler (WWW wArg)
     {
         yield return wArg;
+        if (!string.IsNullOrEmpty(wArg.error))
+            yield break;
         // The texture takes the downloaded image's size and has mipmaps.
         holst2.GetComponent<Renderer>().material.mainTexture = new Texture2D(wArg.texture.width, wArg.texture.height, TextureFormat.RGB24, true);
         wArg.LoadImageIntoTexture(

@@ -281,7 +281,7 @@ public class miniWind : MonoBehaviour
 
 	/// <summary>
 	/// Waiting has no button, so the player cannot close it. It stays until another mode method
-	/// runs or the window is destroyed from outside. The body text is hidden.
+	/// runs or the window is destroyed from outside. The body text is blank.
 	/// </summary>
 	public void waiting()
 	{   count_serv = 0;
@@ -295,6 +295,6 @@ public class miniWind : MonoBehaviour
 		transform.Find("waiting").gameObject.SetActive(true);
 		transform.Find("failed").gameObject.SetActive(false);
 		transform.Find("tittle").GetComponent<tk2dTextMesh>().text = GetComponent<I2.Loc.miniWindtrans>().getTextTitleWait();
-		transform.Find("textGL").gameObject.SetActive(false);
+		transform.Find("textGL").GetComponent<tk2dTextMesh>().text = string.Empty;
 	}
 }

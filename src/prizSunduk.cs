@@ -94,6 +94,11 @@ public class prizSunduk : MonoBehaviour {
 		// PNG for the form.
 		WWW www=new WWW("http://images.example/hotcould/posting/"+statics.userOptions.posting_url+"_"+I2.Loc.LocalizationManager.CurrentLanguage+".jpg");
 		yield return www;
+		if(!string.IsNullOrEmpty(www.error))
+		{
+			resp_share(false);
+			yield break;
+		}
 
 		byte[] screenshot = www.texture.EncodeToPNG();
 		

@@ -775,7 +775,8 @@ public void nn_f(string www) {
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error))
 		{ Debug.Log ("error "+www.error.ToString() );
-		
+			// Once the retry gets through, the levels are asked for again.
+			_crossAndSoc.netFailed(form, "http://api.example/hotcould/php/levels/android/level"+Math.Floor(statics.userInfo.level/30f)+".php", true, delegate(string s) { StartCoroutine (DownloadAndCache ()); });
 		}else{
 			userOptions.dataLevel = new JSONObject(www.text);
 			
@@ -1187,7 +1188,7 @@ public void nn_f(string www) {
 		
 		userInfo.flag = userInfo.flag - i;
 		
-		if(userInfo.flag == userInfo.maxFlag-1){
+		if(userInfo.flag < userInfo.maxFlag && userInfo.flag + i >= userInfo.maxFlag){
 			if(IsInvoking("timer_flag")){
 			CancelInvoke("timer_flag");
 		}

@@ -52,6 +52,21 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void PictureThatFailsLeavesTheLoadingOneUntilTheLevelOpensAgain() {
+		using (Session s = new Session()) {
+			s.Run("wait 2", "send DayBonus okBT");
+			s.server.Stop();
+			s.Run("send StartLocation newGame", "wait 1");
+			GameObject holst = GameObject.Find("gameMC/ParentObject/holst");
+			Assert.Equal(holst.GetComponent<tk2dSpriteFromTexture>().texture, holst.GetComponent<Renderer>().material.mainTexture);
+
+			s.StartServer();
+			s.Run("send helpWind button", "send gameMC/coreGame exitGame", "send StartLocation newGame", "wait 1");
+			Assert.Equal(64, holst.GetComponent<Renderer>().material.mainTexture.width);
+		}
+	}
+
+	[Fact]
 	public void LaterLevelOnAnotherDeviceOpensItsWindowAndThatLevel() {
 		using (Session s = new Session()) {
 			s.Level();

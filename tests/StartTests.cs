@@ -53,6 +53,19 @@ public class StartTests {
 			Assert.False(s.Active("miniWind"));
 			Assert.Equal("30", s.Text("StartLocation/flaftx"));
 		}
+		// The levels' request fails after the player's own has come.
+		using (Session s = new Session()) {
+			while (!s.server.requests.Contains("/hotcould/android/php/v1/ini.php do=ini")) s.Run("wait 0.034");
+			s.server.Stop();
+			s.Run("wait 1");
+			Assert.Equal("No connection", s.Text("miniWind/tittle"));
+			Assert.False(s.Active("StartLocation/ButtonOK"));
+
+			s.StartServer();
+			s.Run("send miniWind bt", "wait 1");
+			Assert.False(s.Active("miniWind"));
+			Assert.True(s.Active("StartLocation/ButtonOK"));
+		}
 	}
 }
 
