@@ -55,7 +55,7 @@ public class StartTests {
 		}
 		// The levels' request fails after the player's own has come.
 		using (Session s = new Session()) {
-			while (!s.server.requests.Contains("/hotcould/android/php/v1/ini.php do=ini")) s.Run("wait 0.034");
+			for (int i = 0; i < 90 && !s.server.requests.Contains("/hotcould/android/php/v1/ini.php do=ini"); i++) s.Run("wait 0.034");
 			s.server.Stop();
 			s.Run("wait 1");
 			Assert.Equal("No connection", s.Text("miniWind/tittle"));
