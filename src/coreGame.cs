@@ -150,7 +150,6 @@ public class coreGame : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("do", "ingame_error_fb");
 		form.AddField ("DEVISE", statics.userOptions.DEVISE);
-		string us = statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php";
 		WWW www = new WWW ((statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php"),form);
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
@@ -161,7 +160,6 @@ public class coreGame : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("do", "ingame_ok_fb");
 		form.AddField ("DEVISE", statics.userOptions.DEVISE);
-		string us = statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php";
 		WWW www = new WWW ((statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php"),form);
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
@@ -172,7 +170,6 @@ public class coreGame : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("do", "ingame_error_sms");
 		form.AddField ("DEVISE", statics.userOptions.DEVISE);
-		string us = statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php";
 		WWW www = new WWW ((statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php"),form);
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
@@ -183,7 +180,6 @@ public class coreGame : MonoBehaviour {
 		WWWForm form = new WWWForm ();
 		form.AddField ("do", "ingame_ok_sms");
 		form.AddField ("DEVISE", statics.userOptions.DEVISE);
-		string us = statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php";
 		WWW www = new WWW ((statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php"),form);
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
@@ -621,10 +617,8 @@ public class coreGame : MonoBehaviour {
 			WWW wwwLoader = new WWW (servet_loc_url()); 
 			StartCoroutine (requestHandler (wwwLoader));
 			Vector2 [] points=new Vector2[statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"].Count];
-			int iii=0;
 			for(int ii=0; ii < statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"].Count; ii++){
-				points[iii]=new Vector2(float.Parse (statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"] [ii] [0].str) * 1.02811f * 2.78125f , float.Parse (statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"] [ii] [1].str) * 2.860606f * (-1));
-				iii++;
+				points[ii]=new Vector2(float.Parse (statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"] [ii] [0].str) * 1.02811f * 2.78125f , float.Parse (statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arr"] [ii] [1].str) * 2.860606f * (-1));
 			}
 			PolygonCollider2D _PolygonCollider2D = holst.GetComponent<PolygonCollider2D>();
 			_PolygonCollider2D.SetPath(0,points);

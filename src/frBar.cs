@@ -44,8 +44,7 @@ public class frBar : MonoBehaviour
 
 	string[,] sort (string[,] obj)
 	{
-		string[,] _temp = obj;
-		return _temp;
+		return obj;
 	}
 
 	void addFriends()

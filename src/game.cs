@@ -222,12 +222,10 @@ public class game : MonoBehaviour {
 
         // Each row is one x/y pair, so Length / 2 is the vertex count (4 here).
         points = new Vector2[frm_3.Length / 2];
-        int i2 = 0;
         for (int i = 0; i < frm_3.Length / 2; ++i)
         {
             // Same pixel-to-world conversion as help_flag: divide by 100 and flip y.
-            points[i2] = new Vector2( float.Parse(frm_3[i, 0], CultureInfo.InvariantCulture) / 100, (float.Parse(frm_3[i, 1], CultureInfo.InvariantCulture) / 100)*-1);
-            ++i2;
+            points[i] = new Vector2( float.Parse(frm_3[i, 0], CultureInfo.InvariantCulture) / 100, (float.Parse(frm_3[i, 1], CultureInfo.InvariantCulture) / 100)*-1);
         }
 		PolygonCollider2D pc = holst.GetComponent<PolygonCollider2D>();
 		pc.SetPath(0, points);

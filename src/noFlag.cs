@@ -90,9 +90,6 @@ public class noFlag : MonoBehaviour {
     private void AppendNotificationResult (VoxelBusters.NativePlugins.CrossPlatformNotification _notification)
 	{
 		
-		string	_alertBody		= _notification.AlertBody;
-		string  _identifier     = _notification.GetNotificationID();
-
 		System.Collections.IDictionary	_userInfo		= _notification.UserInfo;
 
 		if(statics.userOptions.DEVISE == "ANDROID")

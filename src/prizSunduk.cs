@@ -130,7 +130,6 @@ public class prizSunduk : MonoBehaviour {
 		form.AddField("do","sunduk_error_fb");			
 		form.AddField("DEVISE", statics.userOptions.DEVISE);			
 		
-		string us= statics.userOptions._url_server+"php/"+statics.userOptions._url_server_vers_php+"/ini.php";
 		WWW www; 
 		www = new WWW(statics.userOptions._url_server+"php/"+statics.userOptions._url_server_vers_php+"/ini.php", form);
 		yield return www;
@@ -147,7 +146,6 @@ public class prizSunduk : MonoBehaviour {
 		form.AddField("do","sunduk_ok_fb");			
 		form.AddField("DEVISE", statics.userOptions.DEVISE);			
 		
-		string us= statics.userOptions._url_server+"php/"+statics.userOptions._url_server_vers_php+"/ini.php";
 		WWW www; 
 		www = new WWW(statics.userOptions._url_server+"php/"+statics.userOptions._url_server_vers_php+"/ini.php", form);
 		yield return www;

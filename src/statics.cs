@@ -628,7 +628,7 @@ public void nn_f(string www) {
 		
 		dayBonus = bool.Parse(j["response"]["dayBonus"]["isDayBonus"].ToString());
 		dataBonus = int.Parse(j["response"]["dayBonus"]["dayBonus"].ToString());
-		GameObject gg = Instantiate(Resources.Load("zagl_up", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+		Instantiate(Resources.Load("zagl_up", typeof(GameObject)), Vector3.zero, Quaternion.identity);
 		
 		if(j["response"]["messages_pins"]){
 			userInfo.messageArr = j["response"]["messages_pins"];

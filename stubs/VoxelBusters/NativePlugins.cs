@@ -102,7 +102,6 @@ namespace VoxelBusters.NativePlugins {
 		public void RegisterForRemoteNotifications() { Debug.Log("Registered for remote notifications"); }
 		public string ScheduleLocalNotification(CrossPlatformNotification notification) {
 			string id = "notification-" + (++ids);
-			notification.id = id;
 			Debug.Log("Notification " + id + " at " + notification.FireDate.ToString("yyyy-MM-dd HH:mm:ss") + ": " + notification.AlertBody);
 			return id;
 		}
@@ -117,14 +116,12 @@ namespace VoxelBusters.NativePlugins {
 	}
 
 	public class CrossPlatformNotification {
-		internal string id;
 		public string AlertBody;
 		public DateTime FireDate;
 		public eNotificationRepeatInterval RepeatInterval;
 		public IDictionary UserInfo;
 		public iOSSpecificProperties iOSProperties;
 		public AndroidSpecificProperties AndroidProperties;
-		public string GetNotificationID() { return id; }
 
 		public class iOSSpecificProperties {
 			public bool HasAction;
