@@ -11,28 +11,28 @@ public class apiScript : MonoBehaviour {			// этот класс вызывае
 	/// Web sharing goes to the network's component, while every mobile build shares through
 	/// iniMOBILLE whatever soc is.
 	/// </summary>
-	public void shareIMG(delegate_shareIMG funk, string message = "", WWWForm gorm = null, Texture2D textures = null) {
+	public void shareIMG(delegate_shareIMG funk, string message = "", WWWForm form = null, Texture2D textures = null) {
 		if (statics.userOptions.DEVISE == "WEB") {
 			if (statics.userOptions.soc == "FB") {
-				GetComponent<iniFB>().send_shareIMG(funk, message, gorm, textures);
+				GetComponent<iniFB>().send_shareIMG(funk, message, form, textures);
 			}
 			if (statics.userOptions.soc == "VK") {
-				GetComponent<iniVK>().send_shareIMG(funk, message, gorm, textures);
+				GetComponent<iniVK>().send_shareIMG(funk, message, form, textures);
 			}
 			if (statics.userOptions.soc == "OK") {
-				GetComponent<iniOK>().send_shareIMG(funk, message, gorm, textures);
+				GetComponent<iniOK>().send_shareIMG(funk, message, form, textures);
 			}
 		}
 		else if (statics.userOptions.DEVISE == "IOS" || statics.userOptions.DEVISE == "ANDROID") {
-			GetComponent<iniMOBILLE>().send_shareIMG(funk, message, gorm, textures);
+			GetComponent<iniMOBILLE>().send_shareIMG(funk, message, form, textures);
 		}
 	}
 	/// <summary>
 	/// Always goes to iniFB, ignoring both DEVISE and soc, so the GameObject must carry an iniFB
 	/// component.
 	/// </summary>
-	public void shareIMGSOC(delegate_shareIMG funk, string message = "", WWWForm gorm = null, Texture2D textures = null) {
-		GetComponent<iniFB>().send_shareIMG(funk, message, gorm, textures);
+	public void shareIMGSOC(delegate_shareIMG funk, string message = "", WWWForm form = null, Texture2D textures = null) {
+		GetComponent<iniFB>().send_shareIMG(funk, message, form, textures);
 	}
 
 	/// <summary>

@@ -4,14 +4,14 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Language picker popup. loc holds the picked index until accept runs; bol makes the first select
+/// Language picker popup. loc holds the picked index until accept runs; wasSelected makes the first select
 /// call skip the title update.
 /// </summary>
 public class content_lang : MonoBehaviour
 {
 	private int loc;
 
-	private bool bol;
+	private bool wasSelected;
 
 	public content_lang()
 	{
@@ -255,11 +255,11 @@ public class content_lang : MonoBehaviour
 				LocalizationManager.CurrentLanguage = "Portuguese";
 			}
 		}
-		// The first call only sets bol and leaves the title as st wrote it. Every later selection
+		// The first call only sets wasSelected and leaves the title as st wrote it. Every later selection
 		// rewrites the title with the picked native name.
-		if (!this.bol)
+		if (!this.wasSelected)
 		{
-			this.bol = true;
+			this.wasSelected = true;
 		}
 		else
 		{

@@ -411,7 +411,7 @@ public class coreGame : MonoBehaviour {
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) {
 			Debug.Log ("www.error "+www.error.ToString());
-			_crossAndSoc.netFailed (form, statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", true, new crossAndSoc.delegate_netFailed (if_error_wwww));
+			_crossAndSoc.netFailed (form, statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", true, new crossAndSoc.delegate_netFailed (if_error_www));
 		} else {
 			JSONObject data = new JSONObject (www.text);
 			statics.userInfo.flag = int.Parse (data ["response"] ["information"] ["flag"].ToString ());
@@ -428,8 +428,8 @@ public class coreGame : MonoBehaviour {
 			}
 		}
 	}
-	public void if_error_wwww(string wwww){
-		JSONObject data = new JSONObject (wwww);
+	public void if_error_www(string www){
+		JSONObject data = new JSONObject (www);
 		statics.userInfo.flag = int.Parse (data ["response"] ["information"] ["flag"].ToString ());
 		statics.userInfo.money = int.Parse (data ["response"] ["information"] ["mony"].ToString ());
 		statics.userInfo.level = int.Parse (data ["response"] ["information"] ["level"].ToString ());
@@ -594,7 +594,7 @@ public class coreGame : MonoBehaviour {
 			LevelNEW (true);
 		}
 	}
-	private void LevelNEW(bool cashh=false){
+	private void LevelNEW(bool cached=false){
 		StopCoroutine ("MoveProgressBar");
 		Resources.UnloadUnusedAssets();
 		transform.parent.Find("zagl_kub").gameObject.SetActive(false);
@@ -603,7 +603,7 @@ public class coreGame : MonoBehaviour {
 		isAim = false;
 		if (statics.userOptions.finishlevel == statics.userInfo.level) {
 			finish_f ();
-		} else if (statics.userInfo.level % 30==0 && cashh==false) {
+		} else if (statics.userInfo.level % 30==0 && cached==false) {
 			StartCoroutine (DownloadAndCache());
 		} else if ((statics.userInfo.level % sunduk_level) != 0) {
 			

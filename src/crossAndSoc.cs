@@ -43,46 +43,46 @@ public class crossAndSoc : MonoBehaviour {
 	/// <summary>
 	/// отправляем ошибку сервер
 	/// </summary>
-	public void error_add(string ini, string summ, string Identifier, string prise, string data ){
+	public void error_add(string ini, string summ, string Identifier, string price, string data ){
 		// The server action is always "error_add"; the ini argument is ignored.
-		StartCoroutine(send_shop ( "error_add", summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( "error_add", summ, Identifier, price, data ));
 
 	}
 
 	/// <summary>
 	/// убираем рекламу
 	/// </summary>
-	public void remove_add(string ini, string summ, string Identifier, string prise, string data ){
+	public void remove_add(string ini, string summ, string Identifier, string price, string data ){
 		// All mini-window variants share the single miniWindBay field. If any mini window is
 		// already open, this one's content is not shown.
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().RemoveAdd ();			
 		}
 
 		// The purchase is reported whether or not a new window was created above.
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 
 	}
 
 	/// <summary>
 	/// убираем зависиомость от иконок 
 	/// </summary>
-	public void max_pins_shop(string ini, string summ, string Identifier, string prise, string data ){
+	public void max_pins_shop(string ini, string summ, string Identifier, string price, string data ){
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().maxxPins ();			
 		}
 
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 
 	}
 
@@ -90,9 +90,9 @@ public class crossAndSoc : MonoBehaviour {
 	/// <summary>
 	/// след шаг 
 	/// </summary>
-	public void next_level(string ini, string summ, string Identifier, string prise, string data ){
+	public void next_level(string ini, string summ, string Identifier, string price, string data ){
 
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 
 	}
 
@@ -103,8 +103,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(language == null)
 		{ 
 			isCklicBank = false;  
-			GameObject obkect = (GameObject)Resources.Load ("language", typeof(GameObject));
-			language = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("language", typeof(GameObject));
+			language = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			language.name = "language";
 		}
 	}
@@ -130,8 +130,8 @@ public class crossAndSoc : MonoBehaviour {
 			isCklicBank = false;
 			// Opening options hides the map; destroy_Option shows it again.
 			GameObject.Find ("/mainCore").GetComponent<statics> ().MapFalse ();
-			GameObject obkect = (GameObject)Resources.Load ("option", typeof(GameObject));
-			option = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("option", typeof(GameObject));
+			option = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			option.name = "option";
 		}
 	}
@@ -157,8 +157,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(_mail == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("yourMessages", typeof(GameObject));
-			_mail = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("yourMessages", typeof(GameObject));
+			_mail = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			_mail.name = "yourMessages";
 		}
 	}
@@ -182,8 +182,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(_askPins == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("askPins", typeof(GameObject));
-			_askPins = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("askPins", typeof(GameObject));
+			_askPins = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			_askPins.name = "askPins";
 		}
 	}
@@ -212,8 +212,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(_helpConnectFB == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("helpConnectFB", typeof(GameObject));
-			_helpConnectFB = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("helpConnectFB", typeof(GameObject));
+			_helpConnectFB = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			_helpConnectFB.name = "helpConnectFB";
 		}
 	}
@@ -240,8 +240,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(_sendPins == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("sendPins", typeof(GameObject));
-			_sendPins = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("sendPins", typeof(GameObject));
+			_sendPins = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			_sendPins.name = "sendPins";
 		}
 	}
@@ -265,8 +265,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(reating == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("reating", typeof(GameObject));
-			reating = Instantiate(obkect, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("reating", typeof(GameObject));
+			reating = Instantiate(prefab, new Vector3(0,0, -220), Quaternion.identity) as GameObject;
 			reating.name = "reating";
 		}
 	}
@@ -291,51 +291,51 @@ public class crossAndSoc : MonoBehaviour {
 	/// <summary>
 	/// bankCoinsSuccees
 	/// </summary>
-	public void bankCoinsSuccees(string ini, string summ, string Identifier, string prise, string data){
+	public void bankCoinsSuccees(string ini, string summ, string Identifier, string price, string data){
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().coinsAdd ();			
 		}
 		
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 		
 	}
 
 	/// <summary>
 	/// bankHelpSuccees
 	/// </summary>
-	public void bankHelpSuccees(string ini, string summ, string Identifier, string prise, string data){
+	public void bankHelpSuccees(string ini, string summ, string Identifier, string price, string data){
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().helpAdd ();			
 		}
 		
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 		
 	}
 
 	/// <summary>
 	/// bankPinsSuccees
 	/// </summary>
-	public void bankPinsSuccees(string ini, string summ, string Identifier, string prise, string data){
+	public void bankPinsSuccees(string ini, string summ, string Identifier, string price, string data){
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().pinsAdd ();			
 		}
 		
-		StartCoroutine(send_shop ( ini, summ, Identifier, prise, data ));
+		StartCoroutine(send_shop ( ini, summ, Identifier, price, data ));
 		
 	}
 
@@ -346,8 +346,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().coinsFailed ();			
 		}
@@ -361,8 +361,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().pinsFailed ();			
 		}
@@ -376,8 +376,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().maxxPinsFailed ();			
 		}
@@ -391,8 +391,8 @@ public class crossAndSoc : MonoBehaviour {
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().RemoveAddFailed ();			
 		}
@@ -406,8 +406,8 @@ public class crossAndSoc : MonoBehaviour {
 
 		if (miniWindBay == null) { 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate (obkect, new Vector3 (0, 0, -420), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate (prefab, new Vector3 (0, 0, -420), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
 			miniWindBay.GetComponent<miniWind> ().waiting ();			
 		}
@@ -416,28 +416,28 @@ public class crossAndSoc : MonoBehaviour {
 	/// <summary>
 	/// add NetFailed
 	/// </summary>
-	public void netFailed(WWWForm _fprn,string _url_serb, bool resp, delegate_netFailed f = null){
+	public void netFailed(WWWForm _form,string _url, bool resp, delegate_netFailed f = null){
 		// If a mini window is already open, nothing is shown and the form, URL and callback are
 		// not passed on.
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
-			miniWindBay.GetComponent<miniWind> ().netFailed (_fprn, _url_serb,resp, f);			
+			miniWindBay.GetComponent<miniWind> ().netFailed (_form, _url,resp, f);			
 		}
 	}
 
 
-	public void netFailed_ini(WWWForm _fprn,string _url_serb, bool resp, delegate_netFailed f){
+	public void netFailed_ini(WWWForm _form,string _url, bool resp, delegate_netFailed f){
 		if(miniWindBay == null)
 		{ 
 			isCklicBank = false;
-			GameObject obkect = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
-			miniWindBay = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("miniWindBay", typeof(GameObject));
+			miniWindBay = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			miniWindBay.name = "miniWind";
-			miniWindBay.GetComponent<miniWind> ().netFailed_ini (_fprn, _url_serb,resp, f);			
+			miniWindBay.GetComponent<miniWind> ().netFailed_ini (_form, _url,resp, f);			
 		}
 	}
 
@@ -470,7 +470,7 @@ public class crossAndSoc : MonoBehaviour {
 	/// send_shop
 	/// </summary>
 
-	IEnumerator  send_shop ( string ini, string summ, string Identifier, string prise, string data ){
+	IEnumerator  send_shop ( string ini, string summ, string Identifier, string price, string data ){
 
 		// Every purchase report goes to one endpoint. The do field carries the action name, and
 		// uid and platform come from statics.
@@ -478,7 +478,7 @@ public class crossAndSoc : MonoBehaviour {
 		form.AddField("do", ini);
 		form.AddField("uid", statics.userInfo.id );
 		form.AddField("summ", summ );
-		form.AddField("prise", prise );
+		form.AddField("prise", price );
 		form.AddField("identifier", Identifier  );
 		form.AddField("data", data  );
 		form.AddField("platform", statics.userOptions.DEVISE );
@@ -507,8 +507,8 @@ public class crossAndSoc : MonoBehaviour {
 		
 		if(bank == null)
 		{ 
-			GameObject obkect = (GameObject)Resources.Load ("bank", typeof(GameObject));
-			bank = Instantiate(obkect, new Vector3(0,0, -150), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("bank", typeof(GameObject));
+			bank = Instantiate(prefab, new Vector3(0,0, -150), Quaternion.identity) as GameObject;
 			bank.name = "bank";
 			// bankPoints and bankCoins differ only in this flag: true here, false in bankCoins.
 			bank.GetComponent<bankCL>().starSelect(true);			
@@ -522,8 +522,8 @@ public class crossAndSoc : MonoBehaviour {
 		
 		if(bank == null)
 		{ 
-			GameObject obkect = (GameObject)Resources.Load ("bank", typeof(GameObject));
-			bank = Instantiate(obkect, new Vector3(0,0, -150), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("bank", typeof(GameObject));
+			bank = Instantiate(prefab, new Vector3(0,0, -150), Quaternion.identity) as GameObject;
 			bank.name = "bank";
 			bank.GetComponent<bankCL>().starSelect(false);			
 		}
@@ -548,8 +548,8 @@ public class crossAndSoc : MonoBehaviour {
 	public void f_successOkFB(){
 		if(successOkFB == null)
 		{ 
-			GameObject obkect = (GameObject)Resources.Load ("successOkFB", typeof(GameObject));
-			successOkFB = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("successOkFB", typeof(GameObject));
+			successOkFB = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			successOkFB.name = "successOkFB";
 		}
 	}
@@ -577,8 +577,8 @@ public class crossAndSoc : MonoBehaviour {
 	public void fbFirst(){
 		if(FirstFB == null)
 		{ 
-			GameObject obkect = (GameObject)Resources.Load ("FirsrFB", typeof(GameObject));
-			FirstFB = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("FirsrFB", typeof(GameObject));
+			FirstFB = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			FirstFB.name = "FirstFB";
 
 		}
@@ -603,8 +603,8 @@ public class crossAndSoc : MonoBehaviour {
 	public void fbnotOneDevise(){
 		if(notOneDeviseFB == null)
 		{ 
-			GameObject obkect = (GameObject)Resources.Load ("notOneDeviseFB", typeof(GameObject));
-			notOneDeviseFB = Instantiate(obkect, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
+			GameObject prefab = (GameObject)Resources.Load ("notOneDeviseFB", typeof(GameObject));
+			notOneDeviseFB = Instantiate(prefab, new Vector3(0,0, -320), Quaternion.identity) as GameObject;
 			notOneDeviseFB.name = "notOneDeviseFB";
 			
 		}

@@ -218,14 +218,14 @@ public class game : MonoBehaviour {
         WWW www = new WWW(adress);
         StartCoroutine(requestHandler(www));
 
-        string[,] frm_3 = new string[4,2]{{"9.6","86.55"},{"9.6", "163.55"},{"84.6","163.55"},{"84.6","84.55"}};
+        string[,] polygon = new string[4,2]{{"9.6","86.55"},{"9.6", "163.55"},{"84.6","163.55"},{"84.6","84.55"}};
 
         // Each row is one x/y pair, so Length / 2 is the vertex count (4 here).
-        points = new Vector2[frm_3.Length / 2];
-        for (int i = 0; i < frm_3.Length / 2; ++i)
+        points = new Vector2[polygon.Length / 2];
+        for (int i = 0; i < polygon.Length / 2; ++i)
         {
             // Same pixel-to-world conversion as help_flag: divide by 100 and flip y.
-            points[i] = new Vector2( float.Parse(frm_3[i, 0], CultureInfo.InvariantCulture) / 100, (float.Parse(frm_3[i, 1], CultureInfo.InvariantCulture) / 100)*-1);
+            points[i] = new Vector2( float.Parse(polygon[i, 0], CultureInfo.InvariantCulture) / 100, (float.Parse(polygon[i, 1], CultureInfo.InvariantCulture) / 100)*-1);
         }
 		PolygonCollider2D pc = holst.GetComponent<PolygonCollider2D>();
 		pc.SetPath(0, points);

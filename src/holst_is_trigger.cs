@@ -30,10 +30,10 @@ public class holst_is_trigger : MonoBehaviour {
         bool isBleak = true;
         // Any live object named fon_bleak or kubik_flag blocks planting; every object in the scene
         // is scanned on each click.
-        var gObjs3 = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
-        for (int i = 0; i < gObjs3.Length; i++)
+        var gObjs = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        for (int i = 0; i < gObjs.Length; i++)
         {
-            if (gObjs3[i].name.Equals("fon_bleak") || gObjs3[i].name.Equals("kubik_flag"))
+            if (gObjs[i].name.Equals("fon_bleak") || gObjs[i].name.Equals("kubik_flag"))
             {
                 isBleak = false;
                 break;
@@ -50,10 +50,10 @@ public class holst_is_trigger : MonoBehaviour {
         if (statics.userOptions.DEVISE.Equals("WEB"))
         {
             bool isBleak = true;
-            var gObjs3 = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
-            for (int i = 0; i < gObjs3.Length; i++)
+            var gObjs = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
+            for (int i = 0; i < gObjs.Length; i++)
             {
-                if (gObjs3[i].name.Equals("fon_bleak") || gObjs3[i].name.Equals("kubik_flag"))
+                if (gObjs[i].name.Equals("fon_bleak") || gObjs[i].name.Equals("kubik_flag"))
                 {
                     isBleak = false;
                     break;

@@ -12,14 +12,14 @@ public class iniFB : MonoBehaviour {
 	private apiScript.delegate_invaite_frends _delegate_invaite_frends;
 	private apiScript.delegate_ask_frends _delegate_ask_frends;
 	private apiScript.delegate_takeParent _delegate_takeParent;
-	private apiScript.delegate_StartGame _delegare_StartGame;
+	private apiScript.delegate_StartGame _delegate_StartGame;
 
 	#region SEND_SHARE_IMG
 	private apiScript.delegate_shareIMG _delegate_shareIMG;
 
-	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm gorm=null,Texture2D textures=null){
+	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm form=null,Texture2D textures=null){
 		_delegate_shareIMG=funk;
-		FB.API("me/photos",HttpMethod.POST,share_r,gorm);
+		FB.API("me/photos",HttpMethod.POST,share_r,form);
 	}
 
 	private void share_r(IGraphResult result){
@@ -90,7 +90,7 @@ public class iniFB : MonoBehaviour {
 	#region HANDLE_INIT_AND_SET_FRIENDS
 
 	public void StartApi(apiScript.delegate_StartGame funk){
-		_delegare_StartGame=funk;
+		_delegate_StartGame=funk;
 		login();
 	}
 
@@ -161,9 +161,9 @@ public class iniFB : MonoBehaviour {
 	}
 
 	private void response(bool resp){
-		if(_delegare_StartGame!=null){
-			apiScript.delegate_StartGame f = _delegare_StartGame;
-			_delegare_StartGame=null;
+		if(_delegate_StartGame!=null){
+			apiScript.delegate_StartGame f = _delegate_StartGame;
+			_delegate_StartGame=null;
 			f(resp);
 		}
 		if(_delegate_takeParent!=null){

@@ -18,7 +18,7 @@ public class iniMOBILLE : MonoBehaviour {
 
 	private apiScript.delegate_shareIMG _delegate_shareIMG;
 
-	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm gorm=null,Texture2D textures=null){
+	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm form=null,Texture2D textures=null){
 
 		_delegate_shareIMG=funk;
 		eShareOptions[] _shareOptions = new eShareOptions[0];

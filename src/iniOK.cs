@@ -22,13 +22,13 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 	private apiScript.delegate_invaite_frends _delegate_invaite_frends;
 	private apiScript.delegate_ask_frends _delegate_ask_frends;
 	private apiScript.delegate_isHasResponseSoc _delegate_isHasResponseSoc;
-	private apiScript.delegate_StartGame _delegare_StartGame;
+	private apiScript.delegate_StartGame _delegate_StartGame;
 	private apiScript.delegate_takeBilling _delegate_takeBilling;
 
 	#region SEND_SHARE_IMG
 	private apiScript.delegate_shareIMG _delegate_shareIMG;
 	
-	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm gorm=null,Texture2D textures=null){
+	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",WWWForm form=null,Texture2D textures=null){
 	}
 	
 	#endregion
@@ -197,7 +197,7 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 
 	public void StartApi(apiScript.delegate_StartGame funk){
 		LogToConsole("====== > method:users.getCurrentUser StartApi");
-		_delegare_StartGame=funk;
+		_delegate_StartGame=funk;
 		Dictionary<string, string> arguments1 = new Dictionary<string, string>{
 			{"method", "users.getCurrentUser"} ,
 			{"fields", "allows_anonym_access, private, has_service_invisible, uid,online,first_name,last_name,current_location,pic_1,pic_5,pic_3,location,age,gender"}
@@ -367,16 +367,16 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 				poluchaem_podrobno_fr();
 			}else{
 				response_soc=true;
-				_delegare_StartGame(true);
-				_delegare_StartGame=null;
+				_delegate_StartGame(true);
+				_delegate_StartGame=null;
 				if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			}
 			
 		}else if(countApiOk==3 && countApiFrends==0){
 			
 			response_soc=true;
-			_delegare_StartGame(true);
-			_delegare_StartGame=null;
+			_delegate_StartGame(true);
+			_delegate_StartGame=null;
 			if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			
 		}else if(countApiOk==2){
@@ -412,8 +412,8 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 				poluchaem_podrobno_fr();
 			}else{
 				response_soc=true;
-				_delegare_StartGame(true);
-				_delegare_StartGame=null;
+				_delegate_StartGame(true);
+				_delegate_StartGame=null;
 				if(_delegate_takeParent!=null){_delegate_takeParent(true);_delegate_takeParent=null;}
 			}
 			

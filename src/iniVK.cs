@@ -14,7 +14,7 @@ public class iniVK : UnityEngine.MonoBehaviour {
 
 	private apiScript.delegate_shareIMG _delegate_shareIMG;
 	
-	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",UnityEngine.WWWForm gorm=null,UnityEngine.Texture2D textures=null){
+	public void send_shareIMG(apiScript.delegate_shareIMG funk,string message="",UnityEngine.WWWForm form=null,UnityEngine.Texture2D textures=null){
 		
 
 
@@ -78,12 +78,12 @@ public class iniVK : UnityEngine.MonoBehaviour {
 	
 	#region HANDLE_INIT_AND_SET_FRIENDS
 	
-	private apiScript.delegate_StartGame _delegare_StartGame;
+	private apiScript.delegate_StartGame _delegate_StartGame;
 	
 	public void StartApi(apiScript.delegate_StartGame funk){
 
 
-		_delegare_StartGame=funk;
+		_delegate_StartGame=funk;
 		
 	}
 	

@@ -57,9 +57,9 @@ public class levelmap : UnityEngine.MonoBehaviour {
 
 	
 	void avatarload(string url,int i){
-		UnityEngine.WWW www1 = new UnityEngine.WWW(url);
+		UnityEngine.WWW www = new UnityEngine.WWW(url);
 
-		StartCoroutine(requestHandler(www1,i));
+		StartCoroutine(requestHandler(www,i));
 
 	}
 

@@ -8,10 +8,10 @@ using System.Collections;
 /// </summary>
 public class miniWind : MonoBehaviour
 {
-	string url_serb =string.Empty;
+	string url =string.Empty;
     bool is_serv; //это надо если с сервером связаны сообщения
 	bool is_resp;
-    WWWForm fprn;
+    WWWForm form;
 	/// <summary>
 	/// Presses left in server mode. It is lowered before every check in bt.
 	/// </summary>
@@ -26,10 +26,10 @@ public class miniWind : MonoBehaviour
     /// </summary>
     public void bt ()
 	{   count_serv--;
-		GameObject G = transform.Find("ButtonGo").gameObject;
+		GameObject buttonGo = transform.Find("ButtonGo").gameObject;
 		// The button stays hidden while the request runs, so a second request cannot start on top
 		// of it.
-		G.SetActive(false);
+		buttonGo.SetActive(false);
 		
 		if(!is_serv) //если сообщения которые нужно нажатием закрыть то need destroy
 		{ GameObject.Find("/CrossAndSoc").GetComponent<crossAndSoc>().destroy_miniWindBay();
@@ -65,13 +65,13 @@ public class miniWind : MonoBehaviour
 	/// Every retry resends the same form to the same url.
 	/// </summary>
 	IEnumerator send_() //повтор коннекта
-	{   WWW www = new WWW(url_serb,fprn);
+	{   WWW www = new WWW(url,form);
 		yield return www;
 		
       // On error the button returns and the window stays, so the next press goes back into bt.
       if (!string.IsNullOrEmpty(www.error))
-		{      GameObject G = transform.Find("ButtonGo").gameObject;
-			   G.SetActive(true);
+		{      GameObject buttonGo = transform.Find("ButtonGo").gameObject;
+			   buttonGo.SetActive(true);
 			    yield break;
 		}
 		
@@ -238,11 +238,11 @@ public class miniWind : MonoBehaviour
 	/// Server-failure mode. A start value of 10 gives nine retries before a tenth press quits. The
 	/// form and url are kept for every retry. The delegate is stored only when resp is true.
 	/// </summary>
-	public void netFailed(WWWForm _fprn,string _url_serb, bool resp, crossAndSoc.delegate_netFailed f)
+	public void netFailed(WWWForm _form,string _url, bool resp, crossAndSoc.delegate_netFailed f)
 	{   count_serv = 10;
 		is_serv = true;
-		url_serb = _url_serb;
-		fprn = _fprn;
+		url = _url;
+		form = _form;
 		is_resp = resp;
 			if(is_resp) _delegate_netFailed = f;
 		transform.Find("coinsAdd").gameObject.SetActive(false);
@@ -260,11 +260,11 @@ public class miniWind : MonoBehaviour
 	/// <summary>
 	/// Same as netFailed but starts at 100, which gives 99 retries before quitting.
 	/// </summary>
-	public void netFailed_ini(WWWForm _fprn,string _url_serb, bool resp, crossAndSoc.delegate_netFailed f)
+	public void netFailed_ini(WWWForm _form,string _url, bool resp, crossAndSoc.delegate_netFailed f)
 	{   count_serv = 100;
 		is_serv = true;
-		url_serb = _url_serb;
-		fprn = _fprn;
+		url = _url;
+		form = _form;
 		is_resp = resp;
 			if(is_resp) _delegate_netFailed = f;
 		transform.Find("coinsAdd").gameObject.SetActive(false);

@@ -215,8 +215,8 @@ public class noFlag : MonoBehaviour {
 			{
 				// A reminder is scheduled only when the checkbox is on. Its ID is kept in the
 				// list.
-				string notigiID = ScheduleLocalNotification(CreateNotification((long)sec, VoxelBusters.NativePlugins.eNotificationRepeatInterval.NONE));
-				m_scheduledNotificationIDList.Add(notigiID);
+				string notificationID = ScheduleLocalNotification(CreateNotification((long)sec, VoxelBusters.NativePlugins.eNotificationRepeatInterval.NONE));
+				m_scheduledNotificationIDList.Add(notificationID);
 			}else{
 				
 			}

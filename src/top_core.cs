@@ -142,9 +142,9 @@ public class top_core : MonoBehaviour {
 				
 				// Here uid holds a boolean, not an id; bool.Parse throws unless the text is true
 				// or false.
-				bool ttt = bool.Parse(js["response"]["topAll"][i]["uid"].ToString());
+				bool isYou = bool.Parse(js["response"]["topAll"][i]["uid"].ToString());
 				
-				if(ttt){
+				if(isYou){
 					
 					_level.transform.Find("for_reat_you").gameObject.SetActive(true);
 					_level.transform.Find("for_reat_4").gameObject.SetActive(false);
@@ -266,9 +266,9 @@ public class top_core : MonoBehaviour {
 
 			}else{
 				
-				bool ttt = bool.Parse(js["response"]["topAll"][i]["uid"].ToString());
+				bool isYou = bool.Parse(js["response"]["topAll"][i]["uid"].ToString());
 				
-				if(ttt){
+				if(isYou){
 					
 					_level.transform.Find("for_reat_you").gameObject.SetActive(true);
 					_level.transform.Find("for_reat_4").gameObject.SetActive(false);
@@ -366,17 +366,17 @@ public class top_core : MonoBehaviour {
 		// segment between dots.
 		string[] arr = foto.Split ('.');
 		
-		bool chuek = true;
+		bool notGif = true;
 		for (int j = 0; j < arr.Length; j++) {
 			if (arr [j].Equals ("gif")) {
-				chuek = false;
+				notGif = false;
 				break;
 			}
 		}
 		
 		WWW www;
 		
-		if (chuek) {
+		if (notGif) {
 			
 			// Backslashes are removed, so an escaped "\/" becomes "/".
 			www = new WWW (foto.Replace("\\",string.Empty));

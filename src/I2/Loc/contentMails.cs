@@ -179,14 +179,14 @@ namespace I2.Loc
         {
             if (resp)
             {
-                string[] str_ = str.Split(',');
-                for (int i = 0; i < str_.Length; i++)
+                string[] uids = str.Split(',');
+                for (int i = 0; i < uids.Length; i++)
                 {
                     for (int j = 0; j < all_flags.Count; j++)
                     {
-                        if ((all_flags[j] as GameObject).name.Equals(str_[i]))
+                        if ((all_flags[j] as GameObject).name.Equals(uids[i]))
                         {
-                            status_ok_in_send_message(str_[i]);
+                            status_ok_in_send_message(uids[i]);
                             (all_flags[j] as GameObject).transform.Find("CheckboxControl").gameObject.SetActive(false);
                             (all_flags[j] as GameObject).transform.Find("pin").gameObject.SetActive(false);
                             (all_flags[j] as GameObject).transform.Find("priz").gameObject.SetActive(false);
