@@ -175,11 +175,11 @@ public class content_lang : MonoBehaviour
 		form.AddField("uid", statics.userInfo.id);
 		localeACTIV = I2.Loc.LocalizationManager.CurrentLanguage;
 		form.AddField("localeACTIV", localeACTIV);
-		WWW www = new WWW(string.Concat(new string[] { statics.userOptions._url_server, "php/", statics.userOptions._url_server_vers_php, "/ini.php" }), form);
+		WWW www = new WWW(statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", form);
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error))
 		{
-			statics._crossAndSoc.netFailed(form, string.Concat(new string[] { statics.userOptions._url_server, "php/", statics.userOptions._url_server_vers_php, "/ini.php" }), false, null);
+			statics._crossAndSoc.netFailed(form, statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", false, null);
 		}
 		www.Dispose();
 	}

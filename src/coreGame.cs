@@ -261,8 +261,8 @@ public class coreGame : MonoBehaviour {
 		if (kubikCount == 7) {
 			kubikCount = 6;
 		}
-		GameObject a= Resources.Load ("KubikAnimMc", typeof(GameObject)) as GameObject;
-		_KubikAnimMc = Instantiate (a, new Vector3 (0.0f, 0.0f, -133.0f), Quaternion.identity) as GameObject;
+		GameObject prefab= Resources.Load ("KubikAnimMc", typeof(GameObject)) as GameObject;
+		_KubikAnimMc = Instantiate (prefab, new Vector3 (0.0f, 0.0f, -133.0f), Quaternion.identity) as GameObject;
 		_KubikAnimMc.transform.parent=this.gameObject.transform;
 	}
 	public void kubikBT(){
@@ -279,8 +279,8 @@ public class coreGame : MonoBehaviour {
 				if (kubikCount == 7) {
 					kubikCount = 6;
 				}
-				GameObject a= Resources.Load ("KubikAnimMc", typeof(GameObject)) as GameObject;
-				_KubikAnimMc = Instantiate (a, new Vector3 (0.0f, 0.0f, -133.0f), Quaternion.identity) as GameObject;
+				GameObject prefab= Resources.Load ("KubikAnimMc", typeof(GameObject)) as GameObject;
+				_KubikAnimMc = Instantiate (prefab, new Vector3 (0.0f, 0.0f, -133.0f), Quaternion.identity) as GameObject;
 				_KubikAnimMc.transform.parent=this.gameObject.transform;
 			} else {
 				_crossAndSoc.bankCoins ();
@@ -572,8 +572,8 @@ public class coreGame : MonoBehaviour {
 		if (finish == null) { 
 			Resources.UnloadUnusedAssets();
 			transform.parent.Find ("zagadka_text").gameObject.GetComponent<tk2dTextMesh> ().text = string.Empty;
-			GameObject a= Resources.Load ("finishScena", typeof(GameObject)) as GameObject;
-			finish = Instantiate (a, new Vector3 (-249.0f, -44.0f, -123.0f), Quaternion.identity) as GameObject;
+			GameObject prefab= Resources.Load ("finishScena", typeof(GameObject)) as GameObject;
+			finish = Instantiate (prefab, new Vector3 (-249.0f, -44.0f, -123.0f), Quaternion.identity) as GameObject;
 			finish.name="finish";
 			transform.parent.Find("money_mc/TextMesh").GetComponent<tk2dTextMesh>().text =statics.userInfo.money.ToString();
 			transform.parent.Find("flag_mc/TextMesh").GetComponent<tk2dTextMesh>().text =statics.userInfo.flag.ToString();
@@ -649,7 +649,7 @@ public class coreGame : MonoBehaviour {
 					string[] strxy = strr [ii].Split ("," [0]);
 					float cordX=float.Parse (strxy [0]);
 					float cordY=float.Parse (strxy [1]);
-					_flags_centr = Instantiate (Resources.Load("mega_flag_boutton",typeof(GameObject)) as GameObject,new Vector3(0, 0 , 0),Quaternion.identity) as GameObject;
+					_flags_centr = Instantiate (Resources.Load("mega_flag_boutton",typeof(GameObject)),new Vector3(0, 0 , 0),Quaternion.identity) as GameObject;
 					_flags_centr.name="kubik_flag";
 					_flags_centr.layer=8;
 					_flags_centr.transform.parent=transform.parent.Find("ParentObject/FlagObject").GetComponent<Transform>();
@@ -834,7 +834,7 @@ public class coreGame : MonoBehaviour {
 			float positionY=float.Parse(statics.userOptions.dataLevel [int.Parse ((statics.userInfo.level - (System.Math.Floor (statics.userInfo.level / 30f) * 30) - 1).ToString ())] ["arrKubik"][ii] [1].str)*2.860606f;
 			
 			positionY*=-1;
-			_flags_centr = Instantiate (Resources.Load("mega_flag_boutton",typeof(GameObject)) as GameObject,new Vector3(0, 0 , 0),Quaternion.identity) as GameObject;
+			_flags_centr = Instantiate (Resources.Load("mega_flag_boutton",typeof(GameObject)),new Vector3(0, 0 , 0),Quaternion.identity) as GameObject;
 			_flags_centr.name="kubik_flag";
 			_flags_centr.layer=8;
 			_flags_centr.transform.parent=transform.parent.Find("ParentObject/FlagObject").GetComponent<Transform>();
@@ -856,7 +856,7 @@ public class coreGame : MonoBehaviour {
 	private void upal_flag(float x, float y, bool _sound=false){
 		transform.parent.Find ("krabBablImg").gameObject.SetActive (false);
 		transform.parent.Find ("krabBablText").gameObject.SetActive (false);
-		GameObject _flags = Instantiate (Resources.Load("NewMegaFlaf",typeof(GameObject)) as GameObject,new Vector3(x, y + 1000f, -2.0F),Quaternion.identity) as GameObject;
+		GameObject _flags = Instantiate (Resources.Load("NewMegaFlaf",typeof(GameObject)),new Vector3(x, y + 1000f, -2.0F),Quaternion.identity) as GameObject;
 		_flags.layer=8;
 		_flags.gameObject.transform.Find("Bolvanki").GetComponent<Transform>().position=new Vector3(x, y  , 2.0F);
 		_flags.name="mega_flag";

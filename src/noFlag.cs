@@ -215,7 +215,7 @@ public class noFlag : MonoBehaviour {
 			{
 				// A reminder is scheduled only when the checkbox is on. Its ID is kept in the
 				// list.
-				string notificationID = ScheduleLocalNotification(CreateNotification((long)sec, VoxelBusters.NativePlugins.eNotificationRepeatInterval.NONE));
+				string notificationID = ScheduleLocalNotification(CreateNotification(sec, VoxelBusters.NativePlugins.eNotificationRepeatInterval.NONE));
 				m_scheduledNotificationIDList.Add(notificationID);
 			}else{
 				

@@ -340,7 +340,7 @@ public void nn_f(string www) {
 		
 		
 		
-		_StartLocation_ = Instantiate (Resources.Load ("StartLocation", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+		_StartLocation_ = Instantiate (Resources.Load ("StartLocation", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
 		_StartLocation_.name = "StartLocation";
 		
 		_StartLocation_.transform.Find("ButtonOK").gameObject.SetActive(false);
@@ -612,7 +612,7 @@ public void nn_f(string www) {
 		
 		userInfo.helpCount = int.Parse(j["response"]["information"]["helpCount"].ToString());	
 		
-		_StartLocation_ = Instantiate (Resources.Load ("StartLocation", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+		_StartLocation_ = Instantiate (Resources.Load ("StartLocation", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
 		_StartLocation_.name = "StartLocation";
 		
 		_StartLocation_.transform.Find("ButtonOK").gameObject.SetActive(false);
@@ -801,7 +801,7 @@ public void nn_f(string www) {
 			
 			
 			if(dayBonus) {
-			DayBonus = Instantiate (Resources.Load ("DayBonus", typeof(GameObject))as GameObject, new Vector3(0,0,-122), Quaternion.identity) as GameObject;
+			DayBonus = Instantiate (Resources.Load ("DayBonus", typeof(GameObject)), new Vector3(0,0,-122), Quaternion.identity) as GameObject;
 			DayBonus.name = "DayBonus";
 			DayBonus.SendMessage("StartWind",dataBonus);
 			isOtherWindows = true;
@@ -809,7 +809,7 @@ public void nn_f(string www) {
 			
 			
 			
-			_game = Instantiate (Resources.Load ("GameScena", typeof(GameObject))as GameObject, new Vector3(-233.9436f, -55.83917f, 0), Quaternion.identity) as GameObject;
+			_game = Instantiate (Resources.Load ("GameScena", typeof(GameObject)), new Vector3(-233.9436f, -55.83917f, 0), Quaternion.identity) as GameObject;
 			_game.name = "gameMC";
 			
 			
@@ -1101,7 +1101,7 @@ public void nn_f(string www) {
 	public void addHelp(){
 		isOtherWindows = true;
 		
-		helpWind = Instantiate (Resources.Load ("helpWind", typeof(GameObject))as GameObject, new Vector3(0,0,-330), Quaternion.identity) as GameObject;
+		helpWind = Instantiate (Resources.Load ("helpWind", typeof(GameObject)), new Vector3(0,0,-330), Quaternion.identity) as GameObject;
 		
 		helpWind.name = "helpWind";
 		helpWind.SendMessage("reloadHelp",1);
@@ -1114,7 +1114,7 @@ public void nn_f(string www) {
 	
 	public void addHelpInGame(int count){
 		
-		helpWind = Instantiate (Resources.Load ("helpWind", typeof(GameObject))as GameObject, new Vector3(0,0,-142), Quaternion.identity) as GameObject;
+		helpWind = Instantiate (Resources.Load ("helpWind", typeof(GameObject)), new Vector3(0,0,-142), Quaternion.identity) as GameObject;
 		
 		helpWind.name = "helpWind";
 		helpWind.SendMessage("reloadHelp",count);

@@ -27,7 +27,7 @@ namespace I2.Loc
         {
             for (int i = 0; i < statics.userInfo.messageArr.Count; i++)
             {
-                _level = Instantiate(Resources.Load("your_mess_plaha", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                _level = Instantiate(Resources.Load("your_mess_plaha", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
                 _level.transform.parent = transform;
 
                 _level.transform.localPosition = new Vector3(0, 277 - 132 * i, 0);

@@ -126,11 +126,11 @@ namespace I2.Loc
 			form.AddField("do", "sound_server");
 			form.AddField("uid", statics.userInfo.id);
 			form.AddField("sound", i);
-			WWW www = new WWW(string.Concat(new string[] { statics.userOptions._url_server, "php/", statics.userOptions._url_server_vers_php, "/ini.php" }), form);
+			WWW www = new WWW(statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", form);
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
 			{
-				statics._crossAndSoc.netFailed(form, string.Concat(new string[] { statics.userOptions._url_server, "php/", statics.userOptions._url_server_vers_php, "/ini.php" }), false, null);
+				statics._crossAndSoc.netFailed(form, statics.userOptions._url_server + "php/" + statics.userOptions._url_server_vers_php + "/ini.php", false, null);
 			}
 		}
 
