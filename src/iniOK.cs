@@ -198,18 +198,18 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 	public void StartApi(apiScript.delegate_StartGame funk){
 		LogToConsole("====== > method:users.getCurrentUser StartApi");
 		_delegate_StartGame=funk;
-		Dictionary<string, string> arguments1 = new Dictionary<string, string>{
+		Dictionary<string, string> arguments = new Dictionary<string, string>{
 			{"method", "users.getCurrentUser"} ,
 			{"fields", "allows_anonym_access, private, has_service_invisible, uid,online,first_name,last_name,current_location,pic_1,pic_5,pic_3,location,age,gender"}
 		};
-		this.CallApiMethod(arguments1);
+		this.CallApiMethod(arguments);
 	}
 	
 	private void frends_info(){
-		Dictionary<string, string> arguments1 = new Dictionary<string, string>{
+		Dictionary<string, string> arguments = new Dictionary<string, string>{
 			{"method", "friends.getAppUsers"}
 		};
-		this.CallApiMethod(arguments1);
+		this.CallApiMethod(arguments);
 	}
 	
 	private void frends_info_all(){
@@ -249,13 +249,13 @@ public class iniOK : OdnoklassnikiWebplayerAPI {
 		var uids=String.Join(",",temp);
 		countApiFrendsForCikl=countApiFrendsForCikl+100;
 		
-		Dictionary<string, string> arguments1 = new Dictionary<string, string>{
+		Dictionary<string, string> arguments = new Dictionary<string, string>{
 			{"method", "users.getInfo"},
 			{"uids",uids},
 			{"fields"," uid, first_name, last_name, pic_1"}
 			
 		};
-		this.CallApiMethod(arguments1);
+		this.CallApiMethod(arguments);
 	}
 	
 	private int search_in_ALL_frends(string uid){

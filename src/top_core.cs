@@ -16,10 +16,10 @@ public class top_core : MonoBehaviour {
 	private GameObject _level;
 	/// <summary>
 	/// Row count of the list on screen. The clearing loops destroy exactly this many rows from
-	/// all_flags, so it must match that list.
+	/// all_rows, so it must match that list.
 	/// </summary>
 	private int top_friendsCount = 0;
-	private ArrayList all_flags = new ArrayList();
+	private ArrayList all_rows = new ArrayList();
 
 	void Start () {
 
@@ -79,7 +79,7 @@ public class top_core : MonoBehaviour {
 		// Stored before the loop so a later clear destroys exactly the rows built here.
 		top_friendsCount = js["response"]["topAll"].Count;
 		
-		all_flags = new ArrayList();
+		all_rows = new ArrayList();
 		
 		statics._crossAndSoc.destroy_miniWindBay ();
 		
@@ -103,9 +103,9 @@ public class top_core : MonoBehaviour {
 			
 			_level.transform.Find("levelTX").GetComponent<tk2dTextMesh>().text = js["response"]["topAll"][i]["level"].ToString();
 			
-			// The index in all_flags equals i, and load_photo uses that index to find this row's
+			// The index in all_rows equals i, and load_photo uses that index to find this row's
 			// avatar.
-			all_flags.Add(_level);
+			all_rows.Add(_level);
 			
 			StartCoroutine(load_photo(i,js["response"]["topAll"][i]["photo"].str));
 			
@@ -213,7 +213,7 @@ public class top_core : MonoBehaviour {
 		
 		top_friendsCount = js["response"]["topAll"].Count;
 		
-		all_flags = new ArrayList();
+		all_rows = new ArrayList();
 
 		statics._crossAndSoc.destroy_miniWindBay ();
 
@@ -233,7 +233,7 @@ public class top_core : MonoBehaviour {
 
 			_level.transform.Find("levelTX").GetComponent<tk2dTextMesh>().text = js["response"]["topAll"][i]["level"].ToString();
 			
-			all_flags.Add(_level);
+			all_rows.Add(_level);
 
 			StartCoroutine(load_photo(i,js["response"]["topAll"][i]["photo"].str));
 			
@@ -295,7 +295,7 @@ public class top_core : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes the current rows and reloads the global list. all_flags stays null until the
+	/// Removes the current rows and reloads the global list. all_rows stays null until the
 	/// response builds a new one; the rows' avatar loads stop with them.
 	/// </summary>
 	public void top100() {
@@ -306,12 +306,12 @@ public class top_core : MonoBehaviour {
 		for(int i = 0; i < top_friendsCount; i++)
 		{
 			// Unity's null check also skips rows that are already destroyed.
-			if(all_flags[i] as GameObject != null)
-				Destroy(all_flags[i] as GameObject);
+			if(all_rows[i] as GameObject != null)
+				Destroy(all_rows[i] as GameObject);
 		}
 		
 		top_friendsCount = 0;
-		all_flags = null;
+		all_rows = null;
 
 		StartCoroutine (load ());
 
@@ -336,12 +336,12 @@ public class top_core : MonoBehaviour {
 			StopAllCoroutines ();
 			for(int i = 0; i < top_friendsCount; i++)
 			{
-				if(all_flags[i] as GameObject != null)
-					Destroy(all_flags[i] as GameObject);
+				if(all_rows[i] as GameObject != null)
+					Destroy(all_rows[i] as GameObject);
 			}
 
 			top_friendsCount = 0;
-			all_flags = null;
+			all_rows = null;
 
 			StartCoroutine (loadFR ());
 			
@@ -398,11 +398,11 @@ public class top_core : MonoBehaviour {
 			
 		}else{
 			
-			(all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1,1, TextureFormat.PVRTC_RGBA4, false);
+			(all_rows[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1,1, TextureFormat.PVRTC_RGBA4, false);
 			
 			// The 1x1 texture only serves as the target; LoadImageIntoTexture resizes it to the
 			// downloaded image.
-			www.LoadImageIntoTexture((all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture as Texture2D);
+			www.LoadImageIntoTexture((all_rows[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture as Texture2D);
 			
 			www.Dispose();
 			www = null;

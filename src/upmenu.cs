@@ -25,8 +25,8 @@ public class upmenu : MonoBehaviour {
 
 	public void exitGame() {
 
-		statics splitsc2 = GameObject.Find ("/mainCore").GetComponent<statics>();
-		splitsc2.GameFalseMapTrue();
+		statics _statics = GameObject.Find ("/mainCore").GetComponent<statics>();
+		_statics.GameFalseMapTrue();
 
 	}
 

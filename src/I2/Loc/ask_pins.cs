@@ -17,10 +17,10 @@ namespace I2.Loc
 		/// </summary>
 		int top_friendsCount = 100;
 
-		ArrayList all_flags = new ArrayList();
+		ArrayList all_rows = new ArrayList();
 
 		void Start () {
-			all_flags = new ArrayList();
+			all_rows = new ArrayList();
 
 			// all_friends is a two-dimensional [n,3] array of id, name and photo; Length counts
 			// every cell, so 300 cells gives 100 friends.
@@ -45,7 +45,7 @@ namespace I2.Loc
 					}
 
 					_level.transform.Find("nameTX").GetComponent<tk2dTextMesh>().text = statics.userInfo.all_friends[i,1];
-					all_flags.Add(_level);
+					all_rows.Add(_level);
 					StartCoroutine(load_photo(all_count, statics.userInfo.all_friends[i,2]));
 					all_count++;
 				}
@@ -64,15 +64,15 @@ namespace I2.Loc
 		/// text, ignoring case. It keeps the same visible-only filter and layout as Start.
 		/// </summary>
 		public void search_fr() {
-			for(int i = 0; i < all_flags.Count; i++) {
-				if((all_flags[i] as GameObject) != null) {
-					Destroy(all_flags[i] as GameObject);
+			for(int i = 0; i < all_rows.Count; i++) {
+				if((all_rows[i] as GameObject) != null) {
+					Destroy(all_rows[i] as GameObject);
 				}
 			}
-			all_flags = null;
+			all_rows = null;
 
 			int all_count = 0;
-			all_flags = new ArrayList();
+			all_rows = new ArrayList();
 
 			for(int i = 0; i < top_friendsCount; i++) {
 				// An empty search text matches every name, which restores the full list.
@@ -90,7 +90,7 @@ namespace I2.Loc
 					}
 					
 					_level.transform.Find("nameTX").GetComponent<tk2dTextMesh>().text = statics.userInfo.all_friends[i,1];
-					all_flags.Add(_level);
+					all_rows.Add(_level);
 					StartCoroutine(load_photo(all_count, statics.userInfo.all_friends[i,2]));
 					all_count++;
 				}
@@ -98,13 +98,13 @@ namespace I2.Loc
 		}
 		
 		/// <summary>
-		/// Parameter i indexes all_flags as it was when the coroutine started, and the row is taken
+		/// Parameter i indexes all_rows as it was when the coroutine started, and the row is taken
 		/// then. A search that runs meanwhile replaces the list, so the try/catch absorbs a row that
 		/// is gone.
 		/// </summary>
 		IEnumerator load_photo(int i, string foto) {
 			WWW www = new WWW(foto);
-			GameObject row = all_flags[i] as GameObject;
+			GameObject row = all_rows[i] as GameObject;
 			
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error)) {
@@ -137,8 +137,8 @@ namespace I2.Loc
 			int cout_ids = 0;
 			//  подсчет количества выбранных галочек
 
-			for(int i = 0; i < all_flags.Count; i++) {
-				if((all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
+			for(int i = 0; i < all_rows.Count; i++) {
+				if((all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
 					cout_ids++;
 				}
 			}
@@ -146,9 +146,9 @@ namespace I2.Loc
 			
 			cout_ids = 0;
 
-			for(int i = 0; i < all_flags.Count; i++) {
-				if((all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
-					strASK.SetValue((all_flags[i] as GameObject).name, cout_ids);
+			for(int i = 0; i < all_rows.Count; i++) {
+				if((all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
+					strASK.SetValue((all_rows[i] as GameObject).name, cout_ids);
 					cout_ids++;
 				}
 			}
@@ -207,17 +207,17 @@ namespace I2.Loc
 			if (!chekAll) {
 				Galka.SetActive(true);
 				chekAll = true;
-				for (int i = 0; i < all_flags.Count; i++) {
-					if ((all_flags[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == false) {
-						(all_flags[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = true;
+				for (int i = 0; i < all_rows.Count; i++) {
+					if ((all_rows[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == false) {
+						(all_rows[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = true;
 					}
 				}
 			} else {
 				Galka.SetActive(false);
 				chekAll = false;
-				for (int i = 0; i < all_flags.Count; i++) {
-					if ((all_flags[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
-						(all_flags[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = false;
+				for (int i = 0; i < all_rows.Count; i++) {
+					if ((all_rows[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn == true) {
+						(all_rows[i] as GameObject).transform.Find ("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = false;
 					}
 				}
 			}

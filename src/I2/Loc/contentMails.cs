@@ -7,7 +7,7 @@ namespace I2.Loc
     {
         private GameObject _level;
         private string[] str_ask;
-        private ArrayList all_flags = new ArrayList();
+        private ArrayList all_rows = new ArrayList();
         private bool chekAll;
         void Start()
         {
@@ -62,7 +62,7 @@ namespace I2.Loc
                     _level.transform.Find("galka").gameObject.SetActive(true);
                 }
 
-                all_flags.Add(_level);
+                all_rows.Add(_level);
                 StartCoroutine(load_photo(i, statics.userInfo.messageArr[i]["photo"].str));
 
             }
@@ -82,8 +82,8 @@ namespace I2.Loc
             }
             else
             {
-                (all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1, 1, TextureFormat.PVRTC_RGBA4, false);
-                www.LoadImageIntoTexture((Texture2D)((all_flags[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture));
+                (all_rows[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture = new Texture2D(1, 1, TextureFormat.PVRTC_RGBA4, false);
+                www.LoadImageIntoTexture((Texture2D)((all_rows[i] as GameObject).transform.Find("ava").GetComponent<Renderer>().material.mainTexture));
                 www.Dispose();
                 www = null;
             }
@@ -126,31 +126,31 @@ namespace I2.Loc
         //отправить флажки
         public void send()
         {
-            ArrayList str_ask1 = new ArrayList();
+            ArrayList str_ask_list = new ArrayList();
             ArrayList str_pin = new ArrayList();
             for (int i = 0; i < statics.userInfo.messageArr.Count; i++)
             {
-                if ((all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn)
+                if ((all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn)
                 {
                     if (statics.userInfo.messageArr[i]["vid"].str.Equals("ask") && statics.userInfo.messageArr[i]["status"].str.Equals("no"))
                     {
-                        str_ask1.Add(statics.userInfo.messageArr[i]["uid"].str);
+                        str_ask_list.Add(statics.userInfo.messageArr[i]["uid"].str);
                     }
                     else if (statics.userInfo.messageArr[i]["vid"].str.Equals("send") && statics.userInfo.messageArr[i]["status"].str.Equals("no"))
                     {
                         str_pin.Add(statics.userInfo.messageArr[i]["uid"].str);
                         statics.userInfo.messageArr[i]["status"] = JSONObject.CreateStringObject("ok");
-                        (all_flags[i] as GameObject).transform.Find("CheckboxControl").gameObject.SetActive(false);
-                        (all_flags[i] as GameObject).transform.Find("pin").gameObject.SetActive(false);
-                        (all_flags[i] as GameObject).transform.Find("priz").gameObject.SetActive(false);
-                        (all_flags[i] as GameObject).transform.Find("galka").gameObject.SetActive(true);
+                        (all_rows[i] as GameObject).transform.Find("CheckboxControl").gameObject.SetActive(false);
+                        (all_rows[i] as GameObject).transform.Find("pin").gameObject.SetActive(false);
+                        (all_rows[i] as GameObject).transform.Find("priz").gameObject.SetActive(false);
+                        (all_rows[i] as GameObject).transform.Find("galka").gameObject.SetActive(true);
                     }
                 }
             }
-            str_ask = new string[str_ask1.Count];
-            for (int i = 0; i < str_ask1.Count; i++)
+            str_ask = new string[str_ask_list.Count];
+            for (int i = 0; i < str_ask_list.Count; i++)
             {
-                str_ask.SetValue(str_ask1[i], i);
+                str_ask.SetValue(str_ask_list[i], i);
             }
 
             if (str_pin.Count > 0)
@@ -163,7 +163,7 @@ namespace I2.Loc
                 GameObject.Find("/mainCore").GetComponent<statics>().flag_plus(str_pin.Count);
                 StartCoroutine(mail_send(string.Join(",", arr_pin)));
             }
-            if (str_ask1.Count > 0)
+            if (str_ask_list.Count > 0)
             {
                 GameObject.Find("/mainCore").GetComponent<apiScript>().takeParentNew(api_fb);
             }
@@ -182,15 +182,15 @@ namespace I2.Loc
                 string[] uids = str.Split(',');
                 for (int i = 0; i < uids.Length; i++)
                 {
-                    for (int j = 0; j < all_flags.Count; j++)
+                    for (int j = 0; j < all_rows.Count; j++)
                     {
-                        if ((all_flags[j] as GameObject).name.Equals(uids[i]))
+                        if ((all_rows[j] as GameObject).name.Equals(uids[i]))
                         {
                             status_ok_in_send_message(uids[i]);
-                            (all_flags[j] as GameObject).transform.Find("CheckboxControl").gameObject.SetActive(false);
-                            (all_flags[j] as GameObject).transform.Find("pin").gameObject.SetActive(false);
-                            (all_flags[j] as GameObject).transform.Find("priz").gameObject.SetActive(false);
-                            (all_flags[j] as GameObject).transform.Find("galka").gameObject.SetActive(true);
+                            (all_rows[j] as GameObject).transform.Find("CheckboxControl").gameObject.SetActive(false);
+                            (all_rows[j] as GameObject).transform.Find("pin").gameObject.SetActive(false);
+                            (all_rows[j] as GameObject).transform.Find("priz").gameObject.SetActive(false);
+                            (all_rows[j] as GameObject).transform.Find("galka").gameObject.SetActive(true);
                         }
                     }
                 }
@@ -232,7 +232,7 @@ namespace I2.Loc
 
             for (int i = 0; i < statics.userInfo.messageArr.Count; i++)
             {
-                if ((all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && statics.userInfo.messageArr[i]["status"].str.Equals("no"))
+                if ((all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && statics.userInfo.messageArr[i]["status"].str.Equals("no"))
                 {
                     isEx = false;
                     break;
@@ -288,11 +288,11 @@ namespace I2.Loc
             {
                 transform.parent.parent.parent.Find("Check_all/Galka").gameObject.SetActive(true);
                 chekAll = true;
-                for (int i = 0; i < all_flags.Count; i++)
+                for (int i = 0; i < all_rows.Count; i++)
                 {
-                    if (!(all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && (all_flags[i] as GameObject).transform.Find("CheckboxControl").gameObject.activeSelf)
+                    if (!(all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && (all_rows[i] as GameObject).transform.Find("CheckboxControl").gameObject.activeSelf)
                     {
-                        (all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = true;
+                        (all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = true;
                     }
                 }
             }
@@ -300,11 +300,11 @@ namespace I2.Loc
             {
                 transform.parent.parent.parent.Find("Check_all/Galka").gameObject.SetActive(false);
                 chekAll = false;
-                for (int i = 0; i < all_flags.Count; i++)
+                for (int i = 0; i < all_rows.Count; i++)
                 {
-                    if ((all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && (all_flags[i] as GameObject).transform.Find("CheckboxControl").gameObject.activeSelf)
+                    if ((all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn && (all_rows[i] as GameObject).transform.Find("CheckboxControl").gameObject.activeSelf)
                     {
-                        (all_flags[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = false;
+                        (all_rows[i] as GameObject).transform.Find("CheckboxControl").GetComponent<tk2dUIToggleControl>().IsOn = false;
                     }
                 }
             }
