@@ -86,6 +86,15 @@ public class OptionTests {
 	}
 
 	[Fact]
+	public void PortugueseAsksForItsLevelPicture() {
+		using (Session s = Options()) {
+			s.Run("send option laung", "wait 0.1", "set language/area/content tk2dUIToggleButtonGroup.SelectedIndex 6", "send language/area/content accept",
+				"send option exit", "send StartLocation newGame", "wait 2");
+			Assert.Contains("/hotcould/level_img/sun_pt.png", s.server.requests);
+		}
+	}
+
+	[Fact]
 	public void HelpAndLinks() {
 		using (Session s = Options()) {
 			Assert.Contains("OpenURL", s.Run("send option Like"));
